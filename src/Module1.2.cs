@@ -575,7 +575,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool GetAvsFlag()
 	{
-		return Module1.AvsFlag;
+		return Module1.avs;
 	}
 
 	internal unsafe static std.NodeValue* GetNodeValuePtr(std.NodeIteratorBase* iterator)
@@ -771,7 +771,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool GetAvtFlag()
 	{
-		return Module1.AvtFlag;
+		return Module1.avt;
 	}
 
 	internal unsafe static std.HashAllocatorBase* InitVectorRef(std.HashAllocatorBase* allocator, std.AllocatorArg _Parg)

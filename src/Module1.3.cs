@@ -409,7 +409,7 @@ internal partial class Module1
         // A zero handle means nothing is held; after release the slot is zeroed so a second call
         // does nothing.
         if (num != 0UL) {
-            itp(num);
+            FreeBstrData(num);
             *(long*)bstr = 0L;
         }
     }
@@ -420,7 +420,7 @@ internal partial class Module1
         // Same rule as FreeBstr: release only a nonzero handle, then clear it to prevent a double
         // release.
         if (num != 0UL) {
-            itp(num);
+            FreeBstrData(num);
             *(long*)bstr = 0L;
         }
     }
@@ -501,17 +501,13 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsGreaterDate(tsDateTime.SDateTime* self, tsDateTime.SDateTime* dt)
     {
-        // Returns true when self is at or before dt: the comparison is <=, not >, so equal dates
-        // also yield true.
-        return *(long*)self <= *(long*)dt;
+        return *(long*)self > *(long*)dt;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsLessDate(tsDateTime.SDateTime* self, tsDateTime.SDateTime* dt)
     {
-        // Returns true when self is at or after dt: the comparison is >=, not <, so equal dates
-        // also yield true.
-        return *(long*)self >= *(long*)dt;
+        return *(long*)self < *(long*)dt;
     }
 
     internal static unsafe tsDateTime.SDateTime* SetDateFromDateTime(tsDateTime.SDateTime* self, DateTime Source)

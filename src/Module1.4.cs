@@ -1011,14 +1011,14 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// The buffer is released through itp and the slot cleared, so a second call is a no-op.
+    /// The buffer is released through FreeBstrData and the slot cleared, so a second call is a no-op.
     /// </summary>
     internal static unsafe void ReleaseFormatter(BugSlayerUtil.Formatter* this_)
     {
         ulong buffer = (ulong)(*(long*)(this_));
         if (buffer != 0UL)
         {
-            itp(buffer);
+            FreeBstrData(buffer);
             (*(long*)(this_)) = 0L;
         }
     }

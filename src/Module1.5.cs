@@ -52,7 +52,7 @@ internal static unsafe partial class Module1
 
     internal static void FreeNodeBlock(std.NodeAllocator2* self, std.ValueList._Node* _Ptr, ulong count)
     {
-        OperatorDelete((void*)_Ptr);
+        delete((void*)_Ptr);
     }
 
     internal static std.WCharPointer* OffsetWCharPointer(std.WCharPointer* self, long _Off)
@@ -68,7 +68,7 @@ internal static unsafe partial class Module1
 
     internal static void FreeByteBlock(std.ByteAllocator* self, std.ByteIterator* _Ptr, ulong count)
     {
-        OperatorDelete((void*)_Ptr);
+        delete((void*)_Ptr);
     }
 
     internal static int ComputeOpenFlags(std.OpenModeHelper* self, int _Mode)
@@ -252,7 +252,7 @@ internal static unsafe partial class Module1
         {
             if (!constructed)
             {
-                OperatorDelete((void*)place, (void*)_Pdest);
+                delete((void*)place, (void*)_Pdest);
             }
         }
     }
@@ -289,7 +289,7 @@ internal static unsafe partial class Module1
         {
             if (!constructed)
             {
-                OperatorDelete((void*)place, (void*)_Ptr);
+                delete((void*)place, (void*)_Ptr);
             }
         }
     }
@@ -342,12 +342,12 @@ internal static unsafe partial class Module1
 
     internal static void FreeCharPointerArray(std.CharPointerAllocator* self, char** _Ptr, ulong count)
     {
-        OperatorDelete((void*)_Ptr);
+        delete((void*)_Ptr);
     }
 
     internal static void FreeContainerProxyArray(std.ProxyAllocator* self, std._Container_proxy* _Ptr, ulong count)
     {
-        OperatorDelete((void*)_Ptr);
+        delete((void*)_Ptr);
     }
 
     internal static void CopyDequeIterator(std.AacIterator* self, std.DequeIterator* _Pdeque)
@@ -456,7 +456,7 @@ internal static unsafe partial class Module1
         {
             if (!constructed)
             {
-                OperatorDelete((void*)place, (void*)_Pdest);
+                delete((void*)place, (void*)_Pdest);
             }
         }
     }
@@ -482,7 +482,7 @@ internal static unsafe partial class Module1
         {
             if (!constructed)
             {
-                OperatorDelete((void*)place, (void*)_Ptr);
+                delete((void*)place, (void*)_Ptr);
             }
         }
     }
@@ -527,7 +527,7 @@ internal static unsafe partial class Module1
         {
             if (!constructed)
             {
-                OperatorDelete((void*)place, (void*)_Ptr);
+                delete((void*)place, (void*)_Ptr);
             }
         }
     }
@@ -1001,7 +1001,7 @@ internal static unsafe partial class Module1
         void* data = *(void**)self;
         if (data != null)
         {
-            ReleaseBstrData(data);
+            FreeBstrData((ulong)data);
             *(void**)self = null;
         }
     }

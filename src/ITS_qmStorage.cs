@@ -1,0 +1,8 @@
+// Native types of this library: each is laid out as its callers read and write it through pointers.
+using System.Runtime.InteropServices;
+
+namespace ITS_qmStorage
+{
+	internal struct IqmStorage { internal long Pointer; }
+	internal struct IqmStorageNotify { internal long Pointer; }
+}

@@ -1,0 +1,164 @@
+using System.Collections.Generic;
+using System.Threading;
+using ITS_MessageCenter.alerts_sender;
+
+internal static unsafe partial class Module1
+{
+	/// <summary>The alert object: a map from BSTR keys to VARIANT values, its nodes holding std.rh pairs.</summary>
+	private static readonly NodeKind AlertNodes = new NodeKind
+	{
+		Less = (delegate*<void*, void*, void*, bool>)(delegate*<std.lf*, BstrWrapper*, BstrWrapper*, bool>)&IsLessBstr,
+		Deallocate = (delegate*<void*, void*, ulong, void>)(delegate*<std.sr*, std.sn._Node*, ulong, void>)&DeallocateBstrNode,
+		DestroyValue = &DestroyBstrVariantPair,
+	};
+
+	private static void DestroyBstrVariantPair(void* pair)
+	{
+		FreeBstr((BstrWrapper*)pair);
+		ClearVariant((_variant_t*)((byte*)pair + 8));
+	}
+
+	internal static void jeb(std.ro* self, BstrWrapper* key, _variant_t* value)
+	{
+		InitBstr((BstrWrapper*)self);
+		AssignBstr((BstrWrapper*)self, key);
+		CopyVariantRef((_variant_t*)((byte*)self + 8), value);
+	}
+
+	internal static void jkm(std.ro* self, BstrWrapper* key, _variant_t* value) => jeb(self, key, value);
+
+	internal static std.sn._Node* jku(std.so* tree, std.rh* value)
+	{
+		long* node = NewNode(null, sizeof(std.rh));
+		jeb((std.ro*)(node + 3), AsBstr(value), (_variant_t*)((byte*)value + 8));
+		return (std.sn._Node*)node;
+	}
+
+	internal static void jgn(std.sc* self, std.sm* result, std.qu where, std.sn._Node* node) => *(long**)result = InsertOf(self, (long*)node, AlertNodes, null);
+
+	internal static std.sn._Node* jds(std.sc* self, BstrWrapper* key) => (std.sn._Node*)FindOf(self, key, AlertNodes);
+
+	internal static void jam(std.sc* self) => DestroyOf(self, AlertNodes);
+
+	internal static void jjp(std.sh* iterator) => StepNext(iterator);
+
+	internal static void jdc(std.sh* iterator) => StepPrevious(iterator);
+
+	internal static void jci(std.sc* self, std.sc* other)
+	{
+		if (self == other)
+		{
+			return;
+		}
+		jam(self);
+		long* head = HeadNode(other);
+		std.sm inserted;
+		for (long* node = (long*)head[0]; node != head; node = (long*)node[0])
+		{
+			jgn(self, &inserted, default, jku((std.so*)self, (std.rh*)(node + 3)));
+		}
+	}
+
+	/// <summary>The Impl holds the message center that its alerts go to.</summary>
+	internal static CAlertGenerator.Impl* ixa(CAlertGenerator.Impl* impl)
+	{
+		*impl = default;
+		*(long*)impl = (long)GetMessageCenter();
+		return impl;
+	}
+
+	internal static void ixb(CAlertGenerator.Impl* impl) => InitMessageCenterObject((sd*)impl);
+
+	internal static void ixe(CAlertGenerator.Impl* impl, CAlertObj* alert)
+	{
+		List<KeyValuePair<string, object>> fields = new List<KeyValuePair<string, object>>();
+		long* head = HeadNode(alert);
+		for (long* node = (long*)head[0]; node != head; node = (long*)node[0])
+		{
+			fields.Add(new KeyValuePair<string, object>(BstrText((BstrWrapper*)(node + 3)), VariantValue((tagVARIANT*)(node + 4))));
+		}
+		SendAlert(GetMessageCenterObject((sd*)impl), fields);
+	}
+
+	internal static void ixe(CAlertGenerator.Impl* impl, SinkHandle* alert)
+	{
+		SendAlert(GetMessageCenterObject((sd*)impl), (long)ExtractDispatch(alert));
+	}
+
+	/// <summary>Adds a reference to a shared count, only while the count is not zero.</summary>
+	internal static bool juv(long counter)
+	{
+		int* count = (int*)counter;
+		for (int seen = *count; seen != 0; seen = *count)
+		{
+			if (Interlocked.CompareExchange(ref *count, seen + 1, seen) == seen)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>Drops one reference of an object that keeps its count in its first 4 bytes; the last frees it.</summary>
+	internal static void mjv(long counted)
+	{
+		if (counted != 0L && Interlocked.Decrement(ref *(int*)counted) == 0)
+		{
+			delete((void*)counted);
+		}
+	}
+
+	/// <summary>A boost exception is its shared error data, the throwing function, file and line.</summary>
+	internal static void jva(boost.exception* dest, boost.exception* source)
+	{
+		long data = *(long*)source;
+		if (data != 0L)
+		{
+			Interlocked.Increment(ref *(int*)data);
+		}
+		mjv(*(long*)dest);
+		*dest = *source;
+	}
+
+	/// <summary>A std exception is its message and whether it owns the message.</summary>
+	internal static void mjo(std.exception* error)
+	{
+		if (*((byte*)error + 8) != 0)
+		{
+			free(*(void**)error);
+		}
+		*error = default;
+	}
+
+	/// <summary>The bound storage: the generator's Impl, then the alert object.</summary>
+	internal static void jix(boost._bi.ru* target, boost._bi.ru* source)
+	{
+		*(long*)target = *(long*)source;
+		CopyAssign((boost._bi.rl*)((long*)target + 1), (boost._bi.rl*)((long*)source + 1));
+	}
+
+	/// <summary>The bound storage: the generator's Impl, then a VARIANT.</summary>
+	internal static void jiw(boost._bi.rz* target, boost._bi.rz* source)
+	{
+		*(long*)target = *(long*)source;
+		CopyVariant((boost._bi.sb*)((long*)target + 1), (boost._bi.sb*)((long*)source + 1));
+	}
+
+	internal static void ize(boost._bi.rz* storage) => ClearBoundVariant((boost._bi.sb*)((long*)storage + 1));
+
+	/// <summary>The bound function: its target, then its storage.</summary>
+	internal static void iyu(boost._bi.rr* bound) => ize((boost._bi.rz*)((long*)bound + 1));
+
+	/// <summary>Each of these holds one counted object in its first 8 bytes, released here.</summary>
+	private static void ReleaseHeld(void* holder)
+	{
+		mjv(*(long*)holder);
+		*(long*)holder = 0L;
+	}
+
+	internal static void mka(LocalRPC.CActiveObject_base* self) => ReleaseHeld(self);
+
+	internal static void jnx(LocalRPC.tx* self) => ReleaseHeld(self);
+
+	internal static void jos(sink_helper.details.ut* self) => ReleaseHeld(self);
+}

@@ -1,0 +1,7 @@
+// Native types of this library: each is laid out as its callers read and write it through pointers.
+using System.Runtime.InteropServices;
+
+namespace common_res
+{
+	internal struct CCommonRes { internal long Pointer; }
+}

@@ -1,0 +1,10 @@
+// Native types of this library: each is laid out as its callers read and write it through pointers.
+using System.Runtime.InteropServices;
+
+namespace usersink_helper
+{
+	namespace details
+	{
+		internal struct SinkBuffer { internal long Pointer; }
+	}
+}
