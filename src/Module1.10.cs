@@ -67,7 +67,7 @@ internal static unsafe partial class Module1
 		return impl;
 	}
 
-	internal static void ixb(CAlertGenerator.Impl* impl) => InitMessageCenterObject((sd*)impl);
+	internal static void ixb(CAlertGenerator.Impl* impl) => *impl = default;
 
 	internal static void ixe(CAlertGenerator.Impl* impl, CAlertObj* alert)
 	{

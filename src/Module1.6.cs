@@ -24,19 +24,20 @@ internal static unsafe partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsValidDateCore(tsDateTime.TDate* aDate, int* aDays)
 	{
+		int first = 1, lastYear = 9999;
 		tsDateTime.EMonth january = tsDateTime.EMonth.January;
 		tsDateTime.EMonth december = tsDateTime.EMonth.December;
-		if (!IsShortInMonthRange(&aDate->Month, &january, &december))
+		if (!IsShortInRange(&aDate->Year, &first, &lastYear) || !IsShortInMonthRange(&aDate->Month, &january, &december))
 		{
 			return false;
 		}
-		int first = 1;
-		int last = DateTime.DaysInMonth(aDate->Year, aDate->Month);
-		if (!IsShortInRange(&aDate->Day, &first, &last))
+		// February has 28 or 29 days; the other months alternate 31 and 30, July and August both 31.
+		int lastDay = aDate->Month == 2 ? (IsLeapYear(aDate->Year) ? 29 : 28) : 30 + ((aDate->Month + aDate->Month / 8) & 1);
+		if (!IsShortInRange(&aDate->Day, &first, &lastDay))
 		{
 			return false;
 		}
-		*aDays = (int)(new DateTime(aDate->Year, aDate->Month, aDate->Day).ToOADate());
+		*aDays = (int)new DateTime(aDate->Year, aDate->Month, aDate->Day).ToOADate();
 		return true;
 	}
 

@@ -40,6 +40,10 @@ public unsafe class AlertTests
 		std.sm found;
 		Module1.FindBstrKey((std.sc*)&copy, &found, &key);
 		Assert.Equal(200, Module1.VariantValue((tagVARIANT*)((byte*)Module1.TreeIteratorSlot(&found) + 8)));
+		Module1.ClearTreeHead((std.qu*)&found);
+		Assert.Equal("Bars", Module1.BstrText(Module1.AsBstr(Module1.TreeIteratorSlot(&found))));
+		Module1.ResetSmBuffer(&found);
+		Assert.Equal("Volume", Module1.BstrText(Module1.AsBstr(Module1.TreeIteratorSlot(&found))));
 		Module1.FreeBstr(&key);
 
 		lock (Module1.ReceivedAlerts)
@@ -97,6 +101,15 @@ public unsafe class AlertTests
 		Module1.DisposeBoundStorage(&bound);
 		Module1.DisposeBoundStorage(&copy);
 		Assert.Equal(0, *(ushort*)((byte*)&copy + 8));
+
+		boost._bi.rs storage = default, storageCopy = default;
+		*(long*)&storage = 7;
+		AddField((CAlertObj*)((long*)&storage + 1), "Field", 1);
+		Module1.CopyRsBlock(&storageCopy, &storage);
+		Assert.Equal(7L, *(long*)&storageCopy);
+		Assert.Equal(1L, ((long*)&storageCopy)[2]);
+		Module1.DisposeMap((std.rg*)((long*)&storage + 1));
+		Module1.DisposeMap((std.rg*)((long*)&storageCopy + 1));
 
 		int* data = (int*)Module1.@new(4);
 		*data = 1;

@@ -73,6 +73,10 @@ public unsafe class BaseTests
 		tsDateTime.TDate badMonth = new tsDateTime.TDate { Year = 2023, Month = 13, Day = 1 };
 		Assert.False(Module1.IsValidDate(&notLeap, &days));
 		Assert.False(Module1.IsValidDate(&badMonth, &days));
+		tsDateTime.TDate april = new tsDateTime.TDate { Year = 2023, Month = 4, Day = 31 };
+		tsDateTime.TDate august = new tsDateTime.TDate { Year = 2023, Month = 8, Day = 31 };
+		Assert.False(Module1.IsValidDate(&april, &days));
+		Assert.True(Module1.IsValidDate(&august, &days));
 		int low = 1, high = 5, value = 5;
 		Assert.True(Module1.IsIntInRange(&value, &low, &high));
 		value = 6;
