@@ -41,15 +41,10 @@ internal static unsafe partial class Module1
 		return true;
 	}
 
-	/// <summary>True for a failure code (severity bit set); with raise, the failure is thrown.</summary>
+	/// <summary>True for a failure code: its severity bit is set. The second argument is not used by this check.</summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool CheckErrorCode(uint code, [MarshalAs(UnmanagedType.U1)] bool raise)
+	internal static bool CheckErrorCode(uint code, [MarshalAs(UnmanagedType.U1)] bool unused)
 	{
-		bool failed = (int)code < 0;
-		if (failed && raise)
-		{
-			_com_issue_error((int)code);
-		}
-		return failed;
+		return (int)code < 0;
 	}
 }
