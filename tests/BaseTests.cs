@@ -55,6 +55,7 @@ public unsafe class BaseTests
 		Assert.True(Module1.IsWithinRange(&to, &from, &to));
 		Assert.False(Module1.IsWithinRange(&date, &from, &to));
 		Assert.False(Module1.IsGreaterDate(&from, &to));
+		Assert.False(Module1.IsGreaterDate(&from, &from));
 		Assert.True(Module1.IsGreaterDate(&to, &from));
 		Assert.True(Module1.IsLessDate(&from, &to));
 		Assert.False(Module1.IsLessDate(&from, &from));
