@@ -8,9 +8,9 @@ using ITS_MessageCenter.alerts_sender;
 
 internal partial class Module1
 {
-    internal static unsafe std.iu* ReleaseHead(std.iu* self)
+    internal static unsafe std.iu* IncrementIterator(std.iu* self)
     {
-        ile((std.iw*)self);
+        IncrementIterator((std.iw*)self);
         return self;
     }
 
@@ -32,7 +32,7 @@ internal partial class Module1
 
     internal static unsafe std.iu* InsertAt(std.iv* self, std.iu* result, std.bt where, std.ix* value)
     {
-        ilo(self, result, where, ilz((std.ja*)self, value));
+        InsertListNode(self, result, where, BuyListNode((std.ja*)self, value));
         return result;
     }
 
@@ -90,9 +90,9 @@ internal partial class Module1
         delete((void*)ptr);
     }
 
-    internal static unsafe std.bt* ClearNodeLink(std.bt* self)
+    internal static unsafe std.bt* DecrementIterator(std.bt* self)
     {
-        inn((std.iw*)self);
+        DecrementIterator((std.iw*)self);
         return self;
     }
 
@@ -118,12 +118,12 @@ internal partial class Module1
 
     internal static unsafe void DestroyList(std.jh* self)
     {
-        inw((std.iv*)self);
+        DestroyListNodes((std.iv*)self);
     }
 
     internal static unsafe BugSlayerUtil.jj* SetBugSlayerClient(BugSlayerUtil.jj* self, BugSlayerUtil.BugSlayerClient* client)
     {
-        aum = client;
+        CurrentBugSlayerClient = client;
         return self;
     }
 
@@ -158,7 +158,7 @@ internal partial class Module1
 
     internal static unsafe std.jm* FindKey(std.jn* self, std.jm* result, uint* key)
     {
-        *(long*)result = (long)ioy(self, key);
+        *(long*)result = (long)FindTreeNode(self, key);
         return result;
     }
 
@@ -174,15 +174,15 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe std.bu* ReleaseTreeIterator(std.bu* self)
+    internal static unsafe std.bu* IncrementIterator(std.bu* self)
     {
-        ipd((std.jo*)self);
+        IncrementIterator((std.jo*)self);
         return self;
     }
 
-    internal static unsafe std.jm* ReleaseTreeIterator(std.jm* self)
+    internal static unsafe std.jm* IncrementIterator(std.jm* self)
     {
-        ipd((std.jo*)self);
+        IncrementIterator((std.jo*)self);
         return self;
     }
 
@@ -227,7 +227,7 @@ internal partial class Module1
 
     internal static unsafe std.jm* InsertPosition(std.jn* self, std.jm* result, std.bu where, std.jp* value)
     {
-        ipp(self, result, where, iqd((std.ju*)self, value));
+        InsertTreeNode(self, result, where, BuyTreeNode((std.ju*)self, value));
         return result;
     }
 
@@ -288,9 +288,9 @@ internal partial class Module1
         delete((void*)ptr);
     }
 
-    internal static unsafe std.bu* ClearTreeNodeLink(std.bu* self)
+    internal static unsafe std.bu* DecrementIterator(std.bu* self)
     {
-        irw((std.jo*)self);
+        DecrementIterator((std.jo*)self);
         return self;
     }
 
@@ -320,7 +320,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyTree(std.kb* self)
     {
-        isf((std.jn*)self);
+        DestroyTreeNodes((std.jn*)self);
     }
 
     internal static unsafe int DeleteCriticalSectionSafe(BugSlayerUtil.CComCriticalSection* section)
@@ -521,7 +521,7 @@ internal partial class Module1
 
     internal static unsafe void* DeleteDataLoaderHost(PowerLanguage.PLDataLoader.Native.CDataLoaderHost* host, uint flags)
     {
-        ivy(host);
+        DestroyHostHandler(host);
         // Bit 0 of flags chooses between destruction in place and destruction followed by freeing
         // the memory; the pointer is returned either way.
         if ((flags & 1U) != 0U) {
@@ -546,12 +546,12 @@ internal partial class Module1
 
     internal static unsafe void DisposeRuntimeError(std.runtime_error* error)
     {
-        mjo((std.exception*)error);
+        FreeStdException((std.exception*)error);
     }
 
     internal static unsafe void DisposeRpcException(LocalRPC.local_rpc_exception* error)
     {
-        mjo((std.exception*)error);
+        FreeStdException((std.exception*)error);
     }
 
     [SpecialName]
@@ -566,26 +566,26 @@ internal partial class Module1
 
     internal static unsafe std.rg* AlertAsMap(CAlertObj* alert) => (std.rg*)alert;
 
-    internal static unsafe void DisposeActiveThread(LocalRPC.CActiveObject_thread* thread) => mka((LocalRPC.CActiveObject_base*)thread);
+    internal static unsafe void DisposeActiveThread(LocalRPC.CActiveObject_thread* thread) => ReleaseHeld(thread);
 
     [SpecialName]
     internal static unsafe CAlertObj* AssignAlert(CAlertObj* self, CAlertObj* other)
     {
-        jci((std.sc*)self, (std.sc*)other);
+        CopyAlertMap((std.sc*)self, (std.sc*)other);
         return self;
     }
 
     internal static unsafe void DisposeAlert(CAlertObj* alert)
     {
-        jam((std.sc*)alert);
+        DestroyAlertNodes((std.sc*)alert);
     }
 
     internal static unsafe void DisposeMap(std.rg* map)
     {
-        jam((std.sc*)map);
+        DestroyAlertNodes((std.sc*)map);
     }
 
-    internal static unsafe void DisposeBoundList(boost._bi.rl* list) => jam((std.sc*)list);
+    internal static unsafe void DisposeBoundList(boost._bi.rl* list) => DestroyAlertNodes((std.sc*)list);
 
     internal static unsafe CAlertGenerator* CreateAlertGenerator(CAlertGenerator* self)
     {
@@ -596,11 +596,11 @@ internal partial class Module1
         CAlertGenerator.Impl* impl;
         try {
             // A null block from the allocator gives a null Impl instead of constructing into null.
-            impl = (memory != null) ? ixa(memory) : null;
+            impl = (memory != null) ? InitAlertGeneratorImpl(memory) : null;
             constructed = true;
         }
         finally {
-            // constructed stays false only when ixa throws, so the raw block is freed here and the
+            // constructed stays false only when InitAlertGeneratorImpl throws, so the raw block is freed here and the
             // exception keeps propagating; after success the block belongs to self.
             if (!constructed) {
                 delete((void*)memory);
@@ -616,15 +616,15 @@ internal partial class Module1
         // delete runs.
         CAlertGenerator.Impl* impl = *(CAlertGenerator.Impl**)self;
         if (impl != null) {
-            ixb(impl);
+            ClearAlertGeneratorImpl(impl);
             delete((void*)impl);
         }
     }
 
     internal static unsafe void* DeleteAlertGeneratorImpl(CAlertGenerator.Impl* impl, uint flags)
     {
-        ixb(impl);
-        // Bit 0 of flags also controls freeing here; ixb always runs first.
+        ClearAlertGeneratorImpl(impl);
+        // Bit 0 of flags also controls freeing here; ClearAlertGeneratorImpl always runs first.
         if ((flags & 1U) != 0U) {
             delete((void*)impl);
         }
@@ -633,15 +633,15 @@ internal partial class Module1
 
     internal static unsafe void RaiseAlert(CAlertGenerator* self, CAlertObj* _alert)
     {
-        ixe(*(CAlertGenerator.Impl**)self, _alert);
+        SendAlertFromImpl(*(CAlertGenerator.Impl**)self, _alert);
     }
 
     internal static unsafe void RaiseAlert(CAlertGenerator* self, SinkHandle* _alert_obj)
     {
-        ixe(*(CAlertGenerator.Impl**)self, _alert_obj);
+        SendAlertFromImpl(*(CAlertGenerator.Impl**)self, _alert_obj);
     }
 
-    internal static unsafe void DisposeBoundStorage(boost._bi.ry* storage) => ize((boost._bi.rz*)storage);
+    internal static unsafe void DisposeBoundStorage(boost._bi.ry* storage) => ClearBoundVariantStorage((boost._bi.rz*)storage);
 
     internal static unsafe void ClearBoundVariant(boost._bi.sb* storage) => VariantClear((tagVARIANT*)storage);
 
@@ -659,8 +659,8 @@ internal partial class Module1
     {
         *(long*)self = 0L;
         // A failing HRESULT is thrown as a COM error, except E_NOINTERFACE (-2147467262), which is
-        // swallowed and leaves the pointer as set by jcf.
-        int hr = jcf(self, clsid, pOuter, dwClsContext);
+        // swallowed and leaves the pointer as set by CreateComPointerCore.
+        int hr = CreateComPointerCore(self, clsid, pOuter, dwClsContext);
         if (hr < 0) {
             if (hr != -2147467262) {
                 _com_issue_error(hr);
@@ -746,7 +746,7 @@ internal partial class Module1
     [SpecialName]
     internal static unsafe std.rg* AssignMap(std.rg* self, std.rg* right)
     {
-        jci((std.sc*)self, (std.sc*)right);
+        CopyAlertMap((std.sc*)self, (std.sc*)right);
         return self;
     }
 
@@ -798,11 +798,11 @@ internal partial class Module1
     internal static unsafe ATL.sf* InitSinkCookie(ATL.sf* self, IDispatch* p)
     {
         *(int*)self = 0;
-        int hr = jbb(self, p);
-        // A failed advise is reported through hyo with its HRESULT; the cookie stays 0 unless jbb
+        int hr = RegisterSinkCookie(self, p);
+        // A failed advise is reported through ThrowHResult with its HRESULT; the cookie stays 0 unless RegisterSinkCookie
         // stored one.
         if (hr < 0) {
-            hyo(hr);
+            ThrowHResult(hr);
         }
         return self;
     }
@@ -815,7 +815,7 @@ internal partial class Module1
 
     internal static unsafe void DisposeSinkCookie(ATL.sf* self)
     {
-        jbd(self);
+        RevokeSinkCookie(self);
     }
 
     internal static unsafe uint DetachSinkCookie(ATL.sf* self)
@@ -848,9 +848,9 @@ internal partial class Module1
         return (ITS_AlertObject.IAlertObject*)num;
     }
 
-    internal static unsafe std.qu* ClearTreeHead(std.qu* self)
+    internal static unsafe std.qu* DecrementIterator(std.qu* self)
     {
-        jdc((std.sh*)self);
+        DecrementIterator((std.sh*)self);
         return self;
     }
 
@@ -906,7 +906,7 @@ internal partial class Module1
 
     internal static unsafe std.sm* FindBstrKey(std.sc* self, std.sm* result, BstrWrapper* key)
     {
-        *(long*)result = (long)jds(self, key);
+        *(long*)result = (long)FindAlertNode(self, key);
         return result;
     }
 
@@ -915,14 +915,14 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsLessBstr(std.lf* self, BstrWrapper* left, BstrWrapper* right)
     {
-        // BSTR keys are ordered by jyd's three-way result; a negative value means left sorts
+        // BSTR keys are ordered by CompareBstr's three-way result; a negative value means left sorts
         // first.
-        return jyd(left, right) < 0;
+        return CompareBstr(left, right) < 0;
     }
 
     internal static unsafe std.rh* InitBstrVariantPair(std.rh* self, BstrWrapper* key, _variant_t* value)
     {
-        jeb((std.ro*)self, key, value);
+        ConstructAlertPair((std.ro*)self, key, value);
         return self;
     }
 
@@ -992,13 +992,13 @@ internal partial class Module1
 
     internal static unsafe std.rh* ConstructBstrVariantPair(std.rh* self, BstrWrapper* key, _variant_t* value)
     {
-        jkm((std.ro*)self, key, value);
+        ConstructAlertPair((std.ro*)self, key, value);
         return self;
     }
 
     internal static unsafe std.sm* InsertBstrPair(std.sc* self, std.sm* result, std.qu where, std.rh* value)
     {
-        jgn(self, result, where, jku((std.so*)self, value));
+        InsertAlertNode(self, result, where, BuyAlertNode((std.so*)self, value));
         return result;
     }
 

@@ -18,58 +18,56 @@ internal static unsafe partial class Module1
 		ClearVariant((_variant_t*)((byte*)pair + 8));
 	}
 
-	internal static void jeb(std.ro* self, BstrWrapper* key, _variant_t* value)
+	internal static void ConstructAlertPair(std.ro* self, BstrWrapper* key, _variant_t* value)
 	{
 		InitBstr((BstrWrapper*)self);
 		AssignBstr((BstrWrapper*)self, key);
 		CopyVariantRef((_variant_t*)((byte*)self + 8), value);
 	}
 
-	internal static void jkm(std.ro* self, BstrWrapper* key, _variant_t* value) => jeb(self, key, value);
-
-	internal static std.sn._Node* jku(std.so* tree, std.rh* value)
+	internal static std.sn._Node* BuyAlertNode(std.so* tree, std.rh* value)
 	{
 		long* node = NewNode(null, sizeof(std.rh));
-		jeb((std.ro*)(node + 3), AsBstr(value), (_variant_t*)((byte*)value + 8));
+		ConstructAlertPair((std.ro*)(node + 3), AsBstr(value), (_variant_t*)((byte*)value + 8));
 		return (std.sn._Node*)node;
 	}
 
-	internal static void jgn(std.sc* self, std.sm* result, std.qu where, std.sn._Node* node) => *(long**)result = InsertOf(self, (long*)node, AlertNodes, null);
+	internal static void InsertAlertNode(std.sc* self, std.sm* result, std.qu where, std.sn._Node* node) => *(long**)result = InsertOf(self, (long*)node, AlertNodes, null);
 
-	internal static std.sn._Node* jds(std.sc* self, BstrWrapper* key) => (std.sn._Node*)FindOf(self, key, AlertNodes);
+	internal static std.sn._Node* FindAlertNode(std.sc* self, BstrWrapper* key) => (std.sn._Node*)FindOf(self, key, AlertNodes);
 
-	internal static void jam(std.sc* self) => DestroyOf(self, AlertNodes);
+	internal static void DestroyAlertNodes(std.sc* self) => DestroyOf(self, AlertNodes);
 
-	internal static void jjp(std.sh* iterator) => StepNext(iterator);
+	internal static void IncrementIterator(std.sh* iterator) => StepNext(iterator);
 
-	internal static void jdc(std.sh* iterator) => StepPrevious(iterator);
+	internal static void DecrementIterator(std.sh* iterator) => StepPrevious(iterator);
 
-	internal static void jci(std.sc* self, std.sc* other)
+	internal static void CopyAlertMap(std.sc* self, std.sc* other)
 	{
 		if (self == other)
 		{
 			return;
 		}
-		jam(self);
+		DestroyAlertNodes(self);
 		long* head = HeadNode(other);
 		std.sm inserted;
 		for (long* node = (long*)head[0]; node != head; node = (long*)node[0])
 		{
-			jgn(self, &inserted, default, jku((std.so*)self, (std.rh*)(node + 3)));
+			InsertAlertNode(self, &inserted, default, BuyAlertNode((std.so*)self, (std.rh*)(node + 3)));
 		}
 	}
 
 	/// <summary>The Impl holds the message center that its alerts go to.</summary>
-	internal static CAlertGenerator.Impl* ixa(CAlertGenerator.Impl* impl)
+	internal static CAlertGenerator.Impl* InitAlertGeneratorImpl(CAlertGenerator.Impl* impl)
 	{
 		*impl = default;
 		*(long*)impl = (long)GetMessageCenter();
 		return impl;
 	}
 
-	internal static void ixb(CAlertGenerator.Impl* impl) => *impl = default;
+	internal static void ClearAlertGeneratorImpl(CAlertGenerator.Impl* impl) => *impl = default;
 
-	internal static void ixe(CAlertGenerator.Impl* impl, CAlertObj* alert)
+	internal static void SendAlertFromImpl(CAlertGenerator.Impl* impl, CAlertObj* alert)
 	{
 		List<KeyValuePair<string, object>> fields = new List<KeyValuePair<string, object>>();
 		long* head = HeadNode(alert);
@@ -80,13 +78,13 @@ internal static unsafe partial class Module1
 		SendAlert(GetMessageCenterObject((sd*)impl), fields);
 	}
 
-	internal static void ixe(CAlertGenerator.Impl* impl, SinkHandle* alert)
+	internal static void SendAlertFromImpl(CAlertGenerator.Impl* impl, SinkHandle* alert)
 	{
 		SendAlert(GetMessageCenterObject((sd*)impl), (long)ExtractDispatch(alert));
 	}
 
 	/// <summary>Adds a reference to a shared count, only while the count is not zero.</summary>
-	internal static bool juv(long counter)
+	internal static bool AddReferenceIfAlive(long counter)
 	{
 		int* count = (int*)counter;
 		for (int seen = *count; seen != 0; seen = *count)
@@ -100,7 +98,7 @@ internal static unsafe partial class Module1
 	}
 
 	/// <summary>Drops one reference of an object that keeps its count in its first 4 bytes; the last frees it.</summary>
-	internal static void mjv(long counted)
+	internal static void ReleaseCountedObject(long counted)
 	{
 		if (counted != 0L && Interlocked.Decrement(ref *(int*)counted) == 0)
 		{
@@ -109,19 +107,19 @@ internal static unsafe partial class Module1
 	}
 
 	/// <summary>A boost exception is its shared error data, the throwing function, file and line.</summary>
-	internal static void jva(boost.exception* dest, boost.exception* source)
+	internal static void CopyBoostException(boost.exception* dest, boost.exception* source)
 	{
 		long data = *(long*)source;
 		if (data != 0L)
 		{
 			Interlocked.Increment(ref *(int*)data);
 		}
-		mjv(*(long*)dest);
+		ReleaseCountedObject(*(long*)dest);
 		*dest = *source;
 	}
 
 	/// <summary>A std exception is its message and whether it owns the message.</summary>
-	internal static void mjo(std.exception* error)
+	internal static void FreeStdException(std.exception* error)
 	{
 		if (*((byte*)error + 8) != 0)
 		{
@@ -131,34 +129,28 @@ internal static unsafe partial class Module1
 	}
 
 	/// <summary>The bound storage: the generator's Impl, then the alert object.</summary>
-	internal static void jix(boost._bi.ru* target, boost._bi.ru* source)
+	internal static void CopyBoundAlertStorage(boost._bi.ru* target, boost._bi.ru* source)
 	{
 		*(long*)target = *(long*)source;
 		CopyAssign((boost._bi.rl*)((long*)target + 1), (boost._bi.rl*)((long*)source + 1));
 	}
 
 	/// <summary>The bound storage: the generator's Impl, then a VARIANT.</summary>
-	internal static void jiw(boost._bi.rz* target, boost._bi.rz* source)
+	internal static void CopyBoundVariantStorage(boost._bi.rz* target, boost._bi.rz* source)
 	{
 		*(long*)target = *(long*)source;
 		CopyVariant((boost._bi.sb*)((long*)target + 1), (boost._bi.sb*)((long*)source + 1));
 	}
 
-	internal static void ize(boost._bi.rz* storage) => ClearBoundVariant((boost._bi.sb*)((long*)storage + 1));
+	internal static void ClearBoundVariantStorage(boost._bi.rz* storage) => ClearBoundVariant((boost._bi.sb*)((long*)storage + 1));
 
 	/// <summary>The bound function: its target, then its storage.</summary>
-	internal static void iyu(boost._bi.rr* bound) => ize((boost._bi.rz*)((long*)bound + 1));
+	internal static void ClearBoundFunction(boost._bi.rr* bound) => ClearBoundVariantStorage((boost._bi.rz*)((long*)bound + 1));
 
-	/// <summary>Each of these holds one counted object in its first 8 bytes, released here.</summary>
-	private static void ReleaseHeld(void* holder)
+	/// <summary>Releases the counted object that a holder keeps in its first 8 bytes.</summary>
+	internal static void ReleaseHeld(void* holder)
 	{
-		mjv(*(long*)holder);
+		ReleaseCountedObject(*(long*)holder);
 		*(long*)holder = 0L;
 	}
-
-	internal static void mka(LocalRPC.CActiveObject_base* self) => ReleaseHeld(self);
-
-	internal static void jnx(LocalRPC.tx* self) => ReleaseHeld(self);
-
-	internal static void jos(sink_helper.details.ut* self) => ReleaseHeld(self);
 }

@@ -7,7 +7,7 @@ internal unsafe partial class Module1
     [System.Runtime.CompilerServices.SpecialName]
     internal static unsafe boost._bi.rl* CopyAssign(boost._bi.rl* target, boost._bi.rl* source)
     {
-        jci((std.sc*)(target), (std.sc*)(source));
+        CopyAlertMap((std.sc*)(target), (std.sc*)(source));
         return target;
     }
 
@@ -38,7 +38,7 @@ internal unsafe partial class Module1
 
     internal static unsafe boost._bi.rl* CopyAssign(boost._bi.rl* target, ITS_MessageCenter.alerts_sender.CAlertObj* t)
     {
-        jci((std.sc*)(target), (std.sc*)(t));
+        CopyAlertMap((std.sc*)(target), (std.sc*)(t));
         return target;
     }
 
@@ -130,21 +130,21 @@ internal unsafe partial class Module1
     [System.Runtime.CompilerServices.SpecialName]
     internal static unsafe boost._bi.rs* CopyRsBlock(boost._bi.rs* target, boost._bi.rs* source)
     {
-        jix((boost._bi.ru*)(target), (boost._bi.ru*)(source));
+        CopyBoundAlertStorage((boost._bi.ru*)(target), (boost._bi.ru*)(source));
         return target;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
     internal static unsafe boost._bi.ry* CopyRyBlock(boost._bi.ry* target, boost._bi.ry* source)
     {
-        jiw((boost._bi.rz*)(target), (boost._bi.rz*)(source));
+        CopyBoundVariantStorage((boost._bi.rz*)(target), (boost._bi.rz*)(source));
         return target;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
     internal static unsafe boost._bi.rt* CopyRtBlock(boost._bi.rt* target, boost._bi.rt* source)
     {
-        jix((boost._bi.ru*)(target), (boost._bi.ru*)(source));
+        CopyBoundAlertStorage((boost._bi.ru*)(target), (boost._bi.ru*)(source));
         return target;
     }
 
@@ -154,9 +154,9 @@ internal unsafe partial class Module1
         return target;
     }
 
-    internal static unsafe std.qu* ResetQuBuffer(std.qu* target)
+    internal static unsafe std.qu* IncrementIterator(std.qu* target)
     {
-        jjp((std.sh*)(target));
+        IncrementIterator((std.sh*)(target));
         return target;
     }
 
@@ -190,9 +190,9 @@ internal unsafe partial class Module1
         return target;
     }
 
-    internal static unsafe std.sm* ResetSmBuffer(std.sm* target)
+    internal static unsafe std.sm* IncrementIterator(std.sm* target)
     {
-        jjp((std.sh*)(target));
+        IncrementIterator((std.sh*)(target));
         return target;
     }
 
@@ -361,12 +361,12 @@ internal unsafe partial class Module1
 
     internal static unsafe void ReleaseUserSink(usersink_helper.details.SinkBuffer* p)
     {
-        jos((sink_helper.details.ut*)(p));
+        ReleaseHeld(p);
     }
 
     internal static unsafe void ReleaseTxFromTw(LocalRPC.tw* p)
     {
-        jnx((LocalRPC.tx*)(p));
+        ReleaseHeld(p);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -397,7 +397,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// A null handle is ignored; otherwise the object is destroyed with iyu before its memory is
+    /// A null handle is ignored; otherwise the object is destroyed with ClearBoundFunction before its memory is
     /// released.
     /// </summary>
     internal static unsafe void ReleaseVbHandle(std.vb* p)
@@ -405,33 +405,33 @@ internal unsafe partial class Module1
         boost._bi.rr* handle = (boost._bi.rr*)(*(long*)(p));
         if (handle != null)
         {
-            iyu(handle);
+            ClearBoundFunction(handle);
             delete(handle);
         }
     }
 
     internal static unsafe void ReleaseUgHandle(LocalRPC.ug.uh* p)
     {
-        mjv(*(long*)(p));
+        ReleaseCountedObject(*(long*)(p));
     }
 
     internal static unsafe void ReleaseUjHandle(LocalRPC.uj.uk* p)
     {
-        mjv(*(long*)(p));
+        ReleaseCountedObject(*(long*)(p));
     }
 
     internal static unsafe void ReleaseUmHandle(LocalRPC.um.un* p)
     {
-        mjv(*(long*)(p));
+        ReleaseCountedObject(*(long*)(p));
     }
 
     /// <summary>
-    /// iyu runs unconditionally; delete happens only when bit 0 of flags is set, so the same
+    /// ClearBoundFunction runs unconditionally; delete happens only when bit 0 of flags is set, so the same
     /// routine serves in-place destruction and heap deletion.
     /// </summary>
     internal static unsafe void* DestroyRrHandle(boost._bi.rr* handle, uint flags)
     {
-        iyu(handle);
+        ClearBoundFunction(handle);
         if ((flags & 1U) != 0U)
             delete(handle);
         return handle;
@@ -460,7 +460,7 @@ internal unsafe partial class Module1
     internal static unsafe VariantRef* InitFromUr(VariantRef* obj, ATL.ur* p)
     {
         (*(long*)(obj)) = 0L;
-        int hr = jsg(obj, p);
+        int hr = QueryVariantRef(obj, p);
         // 0x80004002 is E_NOINTERFACE; it is tolerated so an object lacking the interface leaves
         // obj null instead of throwing. Any other failure HRESULT raises a COM error.
         if (hr < 0 && hr != unchecked((int)0x80004002))
@@ -561,7 +561,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Destroys the Impl through ixb before freeing it, then frees the generator itself; a null
+    /// Destroys the Impl through ClearAlertGeneratorImpl before freeing it, then frees the generator itself; a null
     /// generator or a null Impl is skipped.
     /// </summary>
     internal static unsafe void DestroyAlertGenerator(ITS_MessageCenter.alerts_sender.CAlertGenerator* x)
@@ -571,7 +571,7 @@ internal unsafe partial class Module1
             ITS_MessageCenter.alerts_sender.CAlertGenerator.Impl* impl = (ITS_MessageCenter.alerts_sender.CAlertGenerator.Impl*)(*(long*)(x));
             if (impl != null)
             {
-                ixb(impl);
+                ClearAlertGeneratorImpl(impl);
                 delete(impl);
             }
             delete(x);
@@ -592,7 +592,7 @@ internal unsafe partial class Module1
         ITS_MessageCenter.alerts_sender.CAlertGenerator.Impl* impl = (ITS_MessageCenter.alerts_sender.CAlertGenerator.Impl*)(*(long*)(generator));
         if (impl != null)
         {
-            ixb(impl);
+            ClearAlertGeneratorImpl(impl);
             delete(impl);
         }
         if ((flags & 1U) != 0U)
@@ -790,7 +790,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Takes the counter from the weak count and keeps it only if juv succeeds; otherwise the
+    /// Takes the counter from the weak count and keeps it only if AddReferenceIfAlive succeeds; otherwise the
     /// target is cleared, so an expired object yields an empty shared count rather than an
     /// exception (the nothrow tag).
     /// </summary>
@@ -798,8 +798,8 @@ internal unsafe partial class Module1
     {
         long counter = (*(long*)(r));
         (*(long*)(target)) = counter;
-        // A zero counter means the weak count was empty and is copied as is without calling juv.
-        if (counter != 0L && !juv(counter))
+        // A zero counter means the weak count was empty and is copied as is without calling AddReferenceIfAlive.
+        if (counter != 0L && !AddReferenceIfAlive(counter))
             (*(long*)(target)) = 0L;
         return target;
     }
@@ -810,7 +810,7 @@ internal unsafe partial class Module1
 
     internal static unsafe void AssignBoostException(boost.exception* dest, boost.exception* source)
     {
-        jva(dest, source);
+        CopyBoostException(dest, source);
     }
 
     internal static unsafe boost.exception_detail.wm* ZeroExceptionDetail(boost.exception_detail.wm* @this)
@@ -821,12 +821,12 @@ internal unsafe partial class Module1
 
     internal static unsafe void ReleaseBadWeakPtr(boost.bad_weak_ptr* error)
     {
-        mjo((std.exception*)(error));
+        FreeStdException((std.exception*)(error));
     }
 
     internal static unsafe BugSlayerUtil.Formatter* InitFormatterFromMsg(BugSlayerUtil.Formatter* p, sbyte* _msg)
     {
-        hzz((BstrWrapper*)(p), _msg);
+        InitBstrFromChars((BstrWrapper*)(p), _msg);
         return p;
     }
 
@@ -940,13 +940,13 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Orders by the sign of jyd: strictly negative means left sorts before right, so equal strings
+    /// Orders by the sign of CompareBstr: strictly negative means left sorts before right, so equal strings
     /// are not less.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsBstrLess(BstrWrapper* _Left, BstrWrapper* _Right)
     {
-        return jyd(_Left, _Right) < 0;
+        return CompareBstr(_Left, _Right) < 0;
     }
 
     internal static unsafe boost.detail.weak_count* ZeroWeakCount(boost.detail.weak_count* @this)
@@ -1081,7 +1081,7 @@ internal unsafe partial class Module1
 
     internal static unsafe void ReleaseEscapedListError(boost.escaped_list_error* this_)
     {
-        mjo((std.exception*)(this_));
+        FreeStdException((std.exception*)(this_));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1090,14 +1090,14 @@ internal unsafe partial class Module1
         return true;
     }
 
-    internal static unsafe void ReleaseTokenParser(token_parser.CTokens* this_, std.ByteIterator* str)
+    internal static unsafe void AddToken(token_parser.CTokens* this_, std.ByteIterator* str)
     {
-        kdo((std.StdBlock32F*)(this_), str);
+        AppendString((std.StdBlock32F*)(this_), str);
     }
 
     internal static unsafe void ReleaseXxBase(std.xx* this_)
     {
-        kdd((std.ListInserter*)(this_));
+        DestroyValueList((std.ListInserter*)(this_));
     }
 
     /// <summary>
@@ -1111,7 +1111,7 @@ internal unsafe partial class Module1
 
     internal static unsafe void ReleaseCustomParams(custom_params.CCustomParams* this_)
     {
-        kdd((std.ListInserter*)(this_));
+        DestroyValueList((std.ListInserter*)(this_));
     }
 
     /// <summary>
@@ -1159,9 +1159,9 @@ internal unsafe partial class Module1
         return (std.ByteIterator*)((long)(_Pos * 40UL) + (*(long*)(block)));
     }
 
-    internal static unsafe std.ListIteratorBase* ResetXdIterator(std.ListIteratorBase* @this)
+    internal static unsafe std.ListIteratorBase* DecrementIterator(std.ListIteratorBase* @this)
     {
-        kfx((std.PointerHolder*)(@this));
+        DecrementIterator((std.PointerHolder*)(@this));
         return @this;
     }
 
@@ -1198,9 +1198,9 @@ internal unsafe partial class Module1
         return (std.ValuePointer*)(24L + (*(long*)(p)));
     }
 
-    internal static unsafe std.ListIterator* ResetXz(std.ListIterator* @this)
+    internal static unsafe std.ListIterator* DecrementIterator(std.ListIterator* @this)
     {
-        kfx((std.PointerHolder*)(@this));
+        DecrementIterator((std.PointerHolder*)(@this));
         return @this;
     }
 
@@ -1241,12 +1241,12 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// The node pointer returned by kgh for the key is stored into the iterator, which is then
+    /// The node pointer returned by FindValueListLowerBound for the key is stored into the iterator, which is then
     /// returned.
     /// </summary>
     internal static unsafe std.ListIterator* ConstructXzFromKey(std.ListInserter* this_, std.ListIterator* _Pnode, int* _Keyval)
     {
-        (*(long*)(_Pnode)) = (long)kgh(this_, _Keyval);
+        (*(long*)(_Pnode)) = (long)FindValueListLowerBound(this_, _Keyval);
         return _Pnode;
     }
 

@@ -39,7 +39,7 @@ internal static unsafe partial class Module1
 		*(long*)self = (long)data;
 	}
 
-	internal static void hzz(BstrWrapper* self, sbyte* text)
+	internal static void InitBstrFromChars(BstrWrapper* self, sbyte* text)
 	{
 		InitBstr(self);
 		PrepareBstrData(self, (long)SysAllocString(new string(text)));
@@ -56,14 +56,14 @@ internal static unsafe partial class Module1
 	}
 
 	/// <summary>Ordinal three-way compare of the texts (a null BSTR is empty): negative when left sorts first.</summary>
-	internal static int jyd(BstrWrapper* left, BstrWrapper* right)
+	internal static int CompareBstr(BstrWrapper* left, BstrWrapper* right)
 	{
 		return string.CompareOrdinal(BstrText(left), BstrText(right));
 	}
 
 	internal static int BstrSameText(BstrWrapper* left, BstrWrapper* right)
 	{
-		return jyd(left, right) == 0 ? 1 : 0;
+		return CompareBstr(left, right) == 0 ? 1 : 0;
 	}
 
 	internal static string BstrText(BstrWrapper* bstr)

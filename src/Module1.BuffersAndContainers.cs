@@ -608,15 +608,15 @@ internal partial class Module1
 		return (std.NodeSetIterator*)iterator;
 	}
 
-	internal unsafe static std.NodeSetIterator* ClearNodeSet(std.NodeSetIterator* iterator)
+	internal unsafe static std.NodeSetIterator* IncrementIterator(std.NodeSetIterator* iterator)
 	{
-		Module1.ClearNodeIterator((std.NodeIteratorBase*)iterator);
+		Module1.IncrementIterator((std.NodeIteratorBase*)iterator);
 		return (std.NodeSetIterator*)iterator;
 	}
 
-	internal unsafe static std.NodeMapIterator* ClearNodeMap(std.NodeMapIterator* iterator)
+	internal unsafe static std.NodeMapIterator* IncrementIterator(std.NodeMapIterator* iterator)
 	{
-		Module1.ClearNodeIterator((std.NodeIteratorBase*)iterator);
+		Module1.IncrementIterator((std.NodeIteratorBase*)iterator);
 		return (std.NodeMapIterator*)iterator;
 	}
 
@@ -734,9 +734,9 @@ internal partial class Module1
 		delete((void*)_Ptr);
 	}
 
-	internal unsafe static std.NodeSetIterator* ClearSetNodes(std.NodeSetIterator* iterator)
+	internal unsafe static std.NodeSetIterator* DecrementIterator(std.NodeSetIterator* iterator)
 	{
-		Module1.ClearNodeIteratorSet((std.NodeIteratorBase*)iterator);
+		Module1.DecrementIterator((std.NodeIteratorBase*)iterator);
 		return (std.NodeSetIterator*)iterator;
 	}
 
@@ -830,9 +830,9 @@ internal partial class Module1
 		return (std.HashSetIterator*)iterator;
 	}
 
-	internal unsafe static std.HashSetIterator* ClearHashSetNodes(std.HashSetIterator* iterator)
+	internal unsafe static std.HashSetIterator* DecrementIterator(std.HashSetIterator* iterator)
 	{
-		Module1.ClearHashIterator((std.HashIteratorBase*)iterator);
+		Module1.DecrementIterator((std.HashIteratorBase*)iterator);
 		return (std.HashSetIterator*)iterator;
 	}
 
@@ -842,15 +842,15 @@ internal partial class Module1
 		return *(long*)iterator == *(long*)_Right;
 	}
 
-	internal unsafe static std.HashSetIterator* ClearHashSetHead(std.HashSetIterator* iterator)
+	internal unsafe static std.HashSetIterator* IncrementIterator(std.HashSetIterator* iterator)
 	{
-		Module1.ResetHashIterator((std.HashIteratorBase*)iterator);
+		Module1.IncrementIterator((std.HashIteratorBase*)iterator);
 		return (std.HashSetIterator*)iterator;
 	}
 
-	internal unsafe static std.HashMapIterator* ClearHashMap(std.HashMapIterator* iterator)
+	internal unsafe static std.HashMapIterator* IncrementIterator(std.HashMapIterator* iterator)
 	{
-		Module1.ResetHashIterator((std.HashIteratorBase*)iterator);
+		Module1.IncrementIterator((std.HashIteratorBase*)iterator);
 		return (std.HashMapIterator*)iterator;
 	}
 
@@ -1053,9 +1053,9 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal unsafe static std.UintTreeIterator* ClearTreeSet(std.UintTreeIterator* iterator)
+	internal unsafe static std.UintTreeIterator* IncrementIterator(std.UintTreeIterator* iterator)
 	{
-		Module1.ClearUintIterator((std.UintIteratorBase*)iterator);
+		Module1.IncrementIterator((std.UintIteratorBase*)iterator);
 		return (std.UintTreeIterator*)iterator;
 	}
 
@@ -1087,9 +1087,9 @@ internal partial class Module1
 		return *(long*)iterator == *(long*)_Right;
 	}
 
-	internal unsafe static std.UintTreeIterator* ClearTreeHead(std.UintTreeIterator* iterator)
+	internal unsafe static std.UintTreeIterator* DecrementIterator(std.UintTreeIterator* iterator)
 	{
-		Module1.ResetUintIterator((std.UintIteratorBase*)iterator);
+		Module1.DecrementIterator((std.UintIteratorBase*)iterator);
 		return (std.UintTreeIterator*)iterator;
 	}
 
@@ -1271,7 +1271,7 @@ internal partial class Module1
 
 	internal unsafe static std.ListSetIterator* ClearDequeSet(std.ListSetIterator* iterator)
 	{
-		Module1.ClearListIterator((std.ListIteratorBase*)iterator);
+		Module1.IncrementIterator((std.ListIteratorBase*)iterator);
 		return (std.ListSetIterator*)iterator;
 	}
 }

@@ -12,7 +12,7 @@ internal static unsafe partial class Module1
 		return CoCreateInstance(clsid, pOuter, dwClsContext, &iid, (void**)holder);
 	}
 
-	internal static int jcf(cz* self, _GUID* clsid, IUnknown* pOuter, uint dwClsContext) => CreateInto<cz>(self, clsid, pOuter, dwClsContext);
+	internal static int CreateComPointerCore(cz* self, _GUID* clsid, IUnknown* pOuter, uint dwClsContext) => CreateInto<cz>(self, clsid, pOuter, dwClsContext);
 
 	internal static int CreateComHandleInstance(ComHandle* self, _GUID* clsid, IUnknown* pOuter, uint dwClsContext) => CreateInto<ComHandle>(self, clsid, pOuter, dwClsContext);
 
@@ -20,15 +20,15 @@ internal static unsafe partial class Module1
 
 	internal static int CreateRequestCore(RequestHandle* self, _GUID* clsid, IUnknown* pOuter, uint dwClsContext) => CreateInto<RequestHandle>(self, clsid, pOuter, dwClsContext);
 
-	internal static int jsg(VariantRef* obj, ATL.ur* p)
+	internal static int QueryVariantRef(VariantRef* obj, ATL.ur* p)
 	{
 		Guid iid = typeof(VariantRef).GUID;
 		return QueryInterface((IUnknown*)p, &iid, (void**)obj);
 	}
 
-	internal static int jbb(ATL.sf* self, IDispatch* p) => RegisterInterfaceInGlobal((IUnknown*)p, (uint*)self);
+	internal static int RegisterSinkCookie(ATL.sf* self, IDispatch* p) => RegisterInterfaceInGlobal((IUnknown*)p, (uint*)self);
 
-	internal static int jbd(ATL.sf* self)
+	internal static int RevokeSinkCookie(ATL.sf* self)
 	{
 		uint cookie = *(uint*)self;
 		if (cookie == 0U)

@@ -22,7 +22,7 @@ internal static unsafe partial class Module1
 		*(long*)&handler->Owner = 0L;
 	}
 
-	internal static void ivy(CDataLoaderHost* host)
+	internal static void DestroyHostHandler(CDataLoaderHost* host)
 	{
 		DestroyRequestHandler(GetHandlerPointer(&host->Handler));
 		*(long*)&host->Handler = 0L;
@@ -43,13 +43,13 @@ internal static unsafe partial class Module1
 		ReleaseDataFeed(&self->DataFeed);
 	}
 
-	internal static void InitSymbolStorageStage1(CSymbolStorageImpl* self)
+	internal static void InitSymbolStorageLock(CSymbolStorageImpl* self)
 	{
 		InitializeCriticalSection((_RTL_CRITICAL_SECTION*)&self->Lock);
 	}
 
 	/// <summary>The exchange table: exchanges.txt beside the library, one name a line, indexed from 1.</summary>
-	internal static void InitSymbolStorageStage2(CSymbolStorageImpl* self)
+	internal static void LoadExchangeTable(CSymbolStorageImpl* self)
 	{
 		string[] names = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "exchanges.txt"));
 		Dictionary<string, int> exchanges = names.Select((name, index) => (name, index)).ToDictionary(entry => entry.name, entry => entry.index + 1);
@@ -57,12 +57,12 @@ internal static unsafe partial class Module1
 	}
 
 	/// <summary>The symbols start as an empty container.</summary>
-	internal static void InitSymbolStorageStage3(CSymbolStorageImpl* self)
+	internal static void InitSymbolContainer(CSymbolStorageImpl* self)
 	{
 		self->Symbols = default;
 	}
 
-	internal static void InitSymbolStorageStage4(CSymbolStorageImpl* self)
+	internal static void InitSymbolCallback(CSymbolStorageImpl* self)
 	{
 		AllocGcHandle(&self->Callback);
 	}

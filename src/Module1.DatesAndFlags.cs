@@ -10,7 +10,7 @@ internal static unsafe partial class Module1
 
 	internal static bool avu = true;
 
-	internal static BugSlayerUtil.BugSlayerClient* aum;
+	internal static BugSlayerUtil.BugSlayerClient* CurrentBugSlayerClient;
 
 	internal static int ToSecondsOfDay(int aHour, int aMinute, int aSecond)
 	{

@@ -34,19 +34,19 @@ internal static unsafe partial class Module1
 		Deallocate = (delegate*<void*, void*, ulong, void>)(delegate*<std.UintBlockAllocator*, std.UintTreeValue._Node*, ulong, void>)&DeallocateTreeNode,
 	};
 
-	private static readonly NodeKind IvNodes = new NodeKind
+	private static readonly NodeKind ListNodes = new NodeKind
 	{
 		Less = (delegate*<void*, void*, void*, bool>)(delegate*<std.bo*, uint*, uint*, bool>)&IsLessThan,
 		Deallocate = (delegate*<void*, void*, ulong, void>)(delegate*<std.ji*, std.iy._Node*, ulong, void>)&DeallocateNode,
 	};
 
-	private static readonly NodeKind JnNodes = new NodeKind
+	private static readonly NodeKind TreeNodes = new NodeKind
 	{
 		Less = (delegate*<void*, void*, void*, bool>)(delegate*<std.bo*, uint*, uint*, bool>)&IsLessThan,
 		Deallocate = (delegate*<void*, void*, ulong, void>)(delegate*<std.kc*, std.js._Node*, ulong, void>)&DeallocateTreeNode,
 	};
 
-	private static readonly NodeKind ListNodes = new NodeKind
+	private static readonly NodeKind ValueListNodes = new NodeKind
 	{
 		Less = (delegate*<void*, void*, void*, bool>)(delegate*<std.PairRef*, int*, int*, bool>)&IsLessThanInt,
 		Deallocate = (delegate*<void*, void*, ulong, void>)(delegate*<std.NodeAllocator2*, std.ValueList._Node*, ulong, void>)&FreeNodeBlock,
@@ -157,9 +157,9 @@ internal static unsafe partial class Module1
 
 	internal static void DestroyNodeTree(std.NodeTree* tree) => DestroyOf(tree, NodeMapNodes);
 
-	internal static void ClearNodeIterator(std.NodeIteratorBase* iterator) => StepNext(iterator);
+	internal static void IncrementIterator(std.NodeIteratorBase* iterator) => StepNext(iterator);
 
-	internal static void ClearNodeIteratorSet(std.NodeIteratorBase* iterator) => StepPrevious(iterator);
+	internal static void DecrementIterator(std.NodeIteratorBase* iterator) => StepPrevious(iterator);
 
 	internal static std.HashTreeValue._Node* BuyHashNode(std.HashTreeVal* tree, std.HashSourceValue* _Val)
 	{
@@ -176,9 +176,9 @@ internal static unsafe partial class Module1
 
 	internal static void DestroyHashTree(std.HashTree* tree) => DestroyOf(tree, HashNodes);
 
-	internal static void ResetHashIterator(std.HashIteratorBase* iterator) => StepNext(iterator);
+	internal static void IncrementIterator(std.HashIteratorBase* iterator) => StepNext(iterator);
 
-	internal static void ClearHashIterator(std.HashIteratorBase* iterator) => StepPrevious(iterator);
+	internal static void DecrementIterator(std.HashIteratorBase* iterator) => StepPrevious(iterator);
 
 	internal static std.UintTreeValue._Node* BuyUintNode(std.UintTreeVal* tree, uint* _Val)
 	{
@@ -195,9 +195,9 @@ internal static unsafe partial class Module1
 
 	internal static std.UintTreeValue._Node* FindUintLowerBound(std.UintTree* tree, uint* _Keyval) => (std.UintTreeValue._Node*)LowerBoundOf(tree, _Keyval, UintNodes);
 
-	internal static void ClearUintIterator(std.UintIteratorBase* iterator) => StepNext(iterator);
+	internal static void IncrementIterator(std.UintIteratorBase* iterator) => StepNext(iterator);
 
-	internal static void ResetUintIterator(std.UintIteratorBase* iterator) => StepPrevious(iterator);
+	internal static void DecrementIterator(std.UintIteratorBase* iterator) => StepPrevious(iterator);
 
 	internal static void MoveAssignUintTree(std.UintTree* target, std.UintTree* _Right)
 	{
@@ -211,27 +211,27 @@ internal static unsafe partial class Module1
 
 	internal static std.ValueList._Node* FindListLowerBound(std.ListTree* tree, uint* _Keyval) => (std.ValueList._Node*)LowerBoundOf(tree, _Keyval, UintNodes);
 
-	internal static std.iy._Node* ilz(std.ja* tree, std.ix* value) => (std.iy._Node*)NewNode(value, sizeof(std.ix));
+	internal static std.iy._Node* BuyListNode(std.ja* tree, std.ix* value) => (std.iy._Node*)NewNode(value, sizeof(std.ix));
 
-	internal static void ilo(std.iv* tree, std.iu* result, std.bt where, std.iy._Node* node) => *(long**)result = InsertOf(tree, (long*)node, IvNodes, null);
+	internal static void InsertListNode(std.iv* tree, std.iu* result, std.bt where, std.iy._Node* node) => *(long**)result = InsertOf(tree, (long*)node, ListNodes, null);
 
-	internal static void ile(std.iw* iterator) => StepNext(iterator);
+	internal static void IncrementIterator(std.iw* iterator) => StepNext(iterator);
 
-	internal static void inn(std.iw* iterator) => StepPrevious(iterator);
+	internal static void DecrementIterator(std.iw* iterator) => StepPrevious(iterator);
 
-	internal static void inw(std.iv* tree) => DestroyOf(tree, IvNodes);
+	internal static void DestroyListNodes(std.iv* tree) => DestroyOf(tree, ListNodes);
 
-	internal static std.js._Node* ioy(std.jn* tree, uint* key) => (std.js._Node*)FindOf(tree, key, JnNodes);
+	internal static std.js._Node* FindTreeNode(std.jn* tree, uint* key) => (std.js._Node*)FindOf(tree, key, TreeNodes);
 
-	internal static std.js._Node* iqd(std.ju* tree, std.jp* value) => (std.js._Node*)NewNode(value, sizeof(std.jp));
+	internal static std.js._Node* BuyTreeNode(std.ju* tree, std.jp* value) => (std.js._Node*)NewNode(value, sizeof(std.jp));
 
-	internal static void ipp(std.jn* tree, std.jm* result, std.bu where, std.js._Node* node) => *(long**)result = InsertOf(tree, (long*)node, JnNodes, null);
+	internal static void InsertTreeNode(std.jn* tree, std.jm* result, std.bu where, std.js._Node* node) => *(long**)result = InsertOf(tree, (long*)node, TreeNodes, null);
 
-	internal static void ipd(std.jo* iterator) => StepNext(iterator);
+	internal static void IncrementIterator(std.jo* iterator) => StepNext(iterator);
 
-	internal static void irw(std.jo* iterator) => StepPrevious(iterator);
+	internal static void DecrementIterator(std.jo* iterator) => StepPrevious(iterator);
 
-	internal static void isf(std.jn* tree) => DestroyOf(tree, JnNodes);
+	internal static void DestroyTreeNodes(std.jn* tree) => DestroyOf(tree, TreeNodes);
 
 	internal static std.ValueList._Node* AllocateNode(std.ListHead* list, std.ValuePointer* _Val)
 	{
@@ -242,17 +242,17 @@ internal static unsafe partial class Module1
 
 	internal static void CopyConstructValue(std.ValuePointer* _Pdest, std.ValuePointer* _Src) => *_Pdest = *_Src;
 
-	internal static void InsertNodeAt(std.ListInserter* list, std.ListIterator* result, std.ListIteratorBase _Where, std.ValueList._Node* node) => *(long**)result = InsertOf(list, (long*)node, ListNodes, null);
+	internal static void InsertNodeAt(std.ListInserter* list, std.ListIterator* result, std.ListIteratorBase _Where, std.ValueList._Node* node) => *(long**)result = InsertOf(list, (long*)node, ValueListNodes, null);
 
-	internal static std.ValueList._Node* kgh(std.ListInserter* list, int* _Keyval) => (std.ValueList._Node*)LowerBoundOf(list, _Keyval, ListNodes);
+	internal static std.ValueList._Node* FindValueListLowerBound(std.ListInserter* list, int* _Keyval) => (std.ValueList._Node*)LowerBoundOf(list, _Keyval, ValueListNodes);
 
-	internal static void ReleasePointerHolder(std.PointerHolder* iterator) => StepNext(iterator);
+	internal static void IncrementIterator(std.PointerHolder* iterator) => StepNext(iterator);
 
-	internal static void kfx(std.PointerHolder* iterator) => StepPrevious(iterator);
+	internal static void DecrementIterator(std.PointerHolder* iterator) => StepPrevious(iterator);
 
-	internal static void kdd(std.ListInserter* list) => DestroyOf(list, ListNodes);
+	internal static void DestroyValueList(std.ListInserter* list) => DestroyOf(list, ValueListNodes);
 
-	internal static void ReleaseHeadIterator(std.HeadIterator* iterator) => StepNext(iterator);
+	internal static void IncrementIterator(std.HeadIterator* iterator) => StepNext(iterator);
 
 	internal static void ReleaseMapAllocator(std.MapAllocator* tree) => DestroyOf(tree, HashNodes);
 
@@ -346,7 +346,7 @@ internal static unsafe partial class Module1
 	internal static void IncrementLocaleRef(long impl) => System.Threading.Interlocked.Increment(ref *(int*)impl);
 
 	/// <summary>Appends a copy of str to the vector of strings.</summary>
-	internal static void kdo(std.StdBlock32F* vector, std.ByteIterator* str)
+	internal static void AppendString(std.StdBlock32F* vector, std.ByteIterator* str)
 	{
 		std.ByteIterator* first = *(std.ByteIterator**)vector;
 		long count = ((std.ByteIterator**)vector)[1] - first;

@@ -173,9 +173,9 @@ internal static unsafe partial class Module1
         return self;
     }
 
-    internal static std.ListIteratorBase* ClearListIterator(std.ListIteratorBase* self)
+    internal static std.ListIteratorBase* IncrementIterator(std.ListIteratorBase* self)
     {
-        ReleasePointerHolder((std.PointerHolder*)self);
+        IncrementIterator((std.PointerHolder*)self);
         return self;
     }
 
@@ -184,9 +184,9 @@ internal static unsafe partial class Module1
         return 576460752303423487ul;
     }
 
-    internal static std.ListIterator* ClearIteratorNode(std.ListIterator* self)
+    internal static std.ListIterator* IncrementIterator(std.ListIterator* self)
     {
-        ReleasePointerHolder((std.PointerHolder*)self);
+        IncrementIterator((std.PointerHolder*)self);
         return self;
     }
 
@@ -1039,10 +1039,10 @@ internal static unsafe partial class Module1
     internal static void InitSymbolStorage(PowerLanguage.PLDataLoader.Native.CSymbolStorageImpl* self)
     {
         // The stages run in this fixed order.
-        InitSymbolStorageStage1(self);
-        InitSymbolStorageStage2(self);
-        InitSymbolStorageStage3(self);
-        InitSymbolStorageStage4(self);
+        InitSymbolStorageLock(self);
+        LoadExchangeTable(self);
+        InitSymbolContainer(self);
+        InitSymbolCallback(self);
     }
 
     // unknown exchanges fall back to the undefined exchange entry
@@ -1188,9 +1188,9 @@ internal static unsafe partial class Module1
         return (PowerLanguage.ISymbolsStorageCallback)handle.Target;
     }
 
-    internal static std.MapIteratorBase* ReleaseAcx(std.MapIteratorBase* self)
+    internal static std.MapIteratorBase* IncrementIterator(std.MapIteratorBase* self)
     {
-        ReleaseHeadIterator((std.HeadIterator*)self);
+        IncrementIterator((std.HeadIterator*)self);
         return self;
     }
 

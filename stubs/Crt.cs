@@ -46,6 +46,4 @@ internal static unsafe partial class Module1
 	internal static void _com_issue_error(int hr) => throw new COMException(null, hr);
 
 	internal static void ThrowHResult(int hr) => _com_issue_error(hr);
-
-	internal static void hyo(int hr) => _com_issue_error(hr);
 }

@@ -40,9 +40,9 @@ public unsafe class AlertTests
 		std.sm found;
 		Module1.FindBstrKey((std.sc*)&copy, &found, &key);
 		Assert.Equal(200, Module1.VariantValue((tagVARIANT*)((byte*)Module1.TreeIteratorSlot(&found) + 8)));
-		Module1.ClearTreeHead((std.qu*)&found);
+		Module1.DecrementIterator((std.qu*)&found);
 		Assert.Equal("Bars", Module1.BstrText(Module1.AsBstr(Module1.TreeIteratorSlot(&found))));
-		Module1.ResetSmBuffer(&found);
+		Module1.IncrementIterator(&found);
 		Assert.Equal("Volume", Module1.BstrText(Module1.AsBstr(Module1.TreeIteratorSlot(&found))));
 		Module1.FreeBstr(&key);
 
@@ -132,7 +132,7 @@ public unsafe class AlertTests
 	{
 		BugSlayerUtil.BugSlayerClient client;
 		Module1.SetBugSlayerClient(null, &client);
-		Assert.True(Module1.aum == &client);
+		Assert.True(Module1.CurrentBugSlayerClient == &client);
 
 		int* counted = (int*)Module1.@new(4);
 		*counted = 4;

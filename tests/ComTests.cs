@@ -94,7 +94,7 @@ public unsafe class ComTests
 		Assert.Equal(0u, *(uint*)&first);
 		Module1.DisposeSinkCookie(&first);
 		Module1.InitSinkCookie(&first, cookie);
-		Assert.Equal(0, Module1.jbd(&first));
+		Assert.Equal(0, Module1.RevokeSinkCookie(&first));
 		Assert.Equal(-2147024809, Module1.RevokeInterfaceFromGlobal(cookie));
 		Module1.DisposeSinkCookie(&second);
 		Assert.Equal(0u, *(uint*)&second);

@@ -63,24 +63,24 @@ public unsafe class ContainerTests
 		Assert.Equal(3L, ((long*)nodeTree)[1]);
 
 		CheckOrder(key => { std.NodeMapIterator it; Module1.LowerBoundNode(nodeTree, &it, &key); return *(long*)&it; },
-			node => { Module1.ClearNodeMap((std.NodeMapIterator*)&node); return node; },
-			node => { Module1.ClearSetNodes((std.NodeSetIterator*)&node); return node; });
+			node => { Module1.IncrementIterator((std.NodeMapIterator*)&node); return node; },
+			node => { Module1.DecrementIterator((std.NodeSetIterator*)&node); return node; });
 		CheckOrder(key => { std.HashMapIterator it; Module1.LowerBoundHash(hashTree, &it, &key); return *(long*)&it; },
-			node => { Module1.ClearHashMap((std.HashMapIterator*)&node); return node; },
-			node => { Module1.ClearHashSetNodes((std.HashSetIterator*)&node); return node; });
+			node => { Module1.IncrementIterator((std.HashMapIterator*)&node); return node; },
+			node => { Module1.DecrementIterator((std.HashSetIterator*)&node); return node; });
 		CheckOrder(key => { std.ListIterator it; Module1.LowerBoundList((std.ListTree*)listTree, &it, &key); return *(long*)&it; },
-			node => { Module1.ClearIteratorNode((std.ListIterator*)&node); return node; },
-			node => { Module1.ResetXz((std.ListIterator*)&node); return node; });
+			node => { Module1.IncrementIterator((std.ListIterator*)&node); return node; },
+			node => { Module1.DecrementIterator((std.ListIterator*)&node); return node; });
 		CheckOrder(key => { std.ListIterator it; Module1.ConstructXzFromKey(listTree, &it, (int*)&key); return *(long*)&it; },
-			node => { Module1.ClearListIterator((std.ListIteratorBase*)&node); return node; },
-			node => { Module1.ResetXdIterator((std.ListIteratorBase*)&node); return node; });
+			node => { Module1.IncrementIterator((std.ListIteratorBase*)&node); return node; },
+			node => { Module1.DecrementIterator((std.ListIteratorBase*)&node); return node; });
 
 		long ivFirst = *(long*)ivTree;
 		long ivNode = *(long*)ivFirst;
 		Assert.Equal(10u, Key(ivNode));
-		Module1.ReleaseHead((std.iu*)&ivNode);
+		Module1.IncrementIterator((std.iu*)&ivNode);
 		Assert.Equal(20u, Key(ivNode));
-		Module1.ClearNodeLink((std.bt*)&ivNode);
+		Module1.DecrementIterator((std.bt*)&ivNode);
 		Assert.Equal(10u, Key(ivNode));
 
 		uint twenty = 20, missing = 25;
@@ -89,9 +89,9 @@ public unsafe class ContainerTests
 		Module1.FindKey(jnTree, &absent, &missing);
 		Assert.Equal(20u, Key(*(long*)&found));
 		Assert.Equal(*(long*)jnTree, *(long*)&absent);
-		Module1.ReleaseTreeIterator(&found);
+		Module1.IncrementIterator(&found);
 		Assert.Equal(30u, Key(*(long*)&found));
-		Module1.ClearTreeNodeLink((std.bu*)&found);
+		Module1.DecrementIterator((std.bu*)&found);
 		Assert.Equal(20u, Key(*(long*)&found));
 
 		Module1.ClearDeque((std.NodeTreeHolder*)nodeTree);
@@ -121,8 +121,8 @@ public unsafe class ContainerTests
 		Assert.Equal(0L, *(long*)tree);
 		std.UintTree* moved = &other;
 		CheckOrder(key => { std.UintTreeIterator it; Module1.LowerBoundTree(moved, &it, &key); return *(long*)&it; },
-			node => { Module1.ClearTreeSet((std.UintTreeIterator*)&node); return node; },
-			node => { Module1.ClearTreeHead((std.UintTreeIterator*)&node); return node; });
+			node => { Module1.IncrementIterator((std.UintTreeIterator*)&node); return node; },
+			node => { Module1.DecrementIterator((std.UintTreeIterator*)&node); return node; });
 		Module1.MoveAssignIterator((std.UintTreeWrapper*)moved, (std.UintTreeWrapper*)tree);
 		Assert.Equal(0L, ((long*)moved)[1]);
 	}
@@ -173,8 +173,8 @@ public unsafe class ContainerTests
 		Assert.True(Module1.CopyBytesToDestination(&hello, &hello + 1, copies, null) == copies + 1);
 		Assert.Equal("ldworldo", Text(copies));
 		std.StdBlock32F tokens = default;
-		Module1.ReleaseTokenParser((token_parser.CTokens*)&tokens, &world);
-		Module1.ReleaseTokenParser((token_parser.CTokens*)&tokens, &hello);
+		Module1.AddToken((token_parser.CTokens*)&tokens, &world);
+		Module1.AddToken((token_parser.CTokens*)&tokens, &hello);
 		Assert.Equal("ldworldo", Text(Module1.GetElementAtPos(&tokens, 1)));
 		Assert.Equal("world", Text(Module1.GetElementAtPos(&tokens, 0)));
 
