@@ -16,8 +16,8 @@ namespace ATL
 	}
 	internal struct CStringData { internal long Pointer; }
 	internal struct ModuleLock { internal long Pointer; }
+	internal struct SinkCookie { internal long Pointer; }
 	internal struct VariantSafeArray { internal long Pointer; }
-	internal struct sf { internal long Pointer; }
 	internal struct si { internal long Pointer; }
 	internal struct sp { internal long Pointer; }
 	internal struct sq { internal long Pointer; }

@@ -3,5 +3,5 @@ using System.Runtime.InteropServices;
 
 namespace CritSecHelper
 {
-	internal struct lz { internal long Pointer; }
+	internal struct Guard { internal long Pointer; }
 }

@@ -335,7 +335,7 @@ internal partial class Module1
         DeleteCriticalSection((_RTL_CRITICAL_SECTION*)section);
     }
 
-    internal static unsafe void DeleteGuardSection(gs* section)
+    internal static unsafe void DeleteGuardSection(GuardedSection* section)
     {
         DeleteCriticalSection((_RTL_CRITICAL_SECTION*)section);
     }
@@ -381,7 +381,7 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe gs.Guard* EnterGuard(gs.Guard* guard, BugSlayerUtil.CComAutoCriticalSection* lock_)
+    internal static unsafe GuardedSection.Guard* EnterGuard(GuardedSection.Guard* guard, BugSlayerUtil.CComAutoCriticalSection* lock_)
     {
         *(long*)guard = (long)lock_;
         EnterCriticalSection((_RTL_CRITICAL_SECTION*)lock_);
@@ -394,7 +394,7 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe void LeaveGuard(gs.Guard* guard)
+    internal static unsafe void LeaveGuard(GuardedSection.Guard* guard)
     {
         // Reads the section pointer stored by EnterGuard; the guard must have been set by
         // EnterGuard, not merely zeroed.
@@ -645,7 +645,7 @@ internal partial class Module1
 
     internal static unsafe void ClearBoundVariant(boost._bi.sb* storage) => VariantClear((tagVARIANT*)storage);
 
-    internal static unsafe cz* InitComPointer(cz* self)
+    internal static unsafe PriceSeriesRef* InitComPointer(PriceSeriesRef* self)
     {
         *(long*)self = 0L;
         return self;
@@ -655,7 +655,7 @@ internal partial class Module1
     /// The slot is zeroed before creation so that it reads as empty if creation does not store an
     /// interface.
     /// </summary>
-    internal static unsafe cz* InitComPointer(cz* self, _GUID* clsid, IUnknown* pOuter, uint dwClsContext)
+    internal static unsafe PriceSeriesRef* InitComPointer(PriceSeriesRef* self, _GUID* clsid, IUnknown* pOuter, uint dwClsContext)
     {
         *(long*)self = 0L;
         // A failing HRESULT is thrown as a COM error, except E_NOINTERFACE (-2147467262), which is
@@ -669,7 +669,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe IManagePriceSeries* GetComPointerOrThrow(cz* self)
+    internal static unsafe IManagePriceSeries* GetComPointerOrThrow(PriceSeriesRef* self)
     {
         ulong num = (ulong)(*(long*)self);
         if (num == 0UL) {
@@ -680,18 +680,18 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool HasComPointer(cz* self)
+    internal static unsafe bool HasComPointer(PriceSeriesRef* self)
     {
         return *(long*)self != 0L;
     }
 
-    internal static unsafe da* InitSeriesManager(da* self)
+    internal static unsafe SeriesManagerRef* InitSeriesManager(SeriesManagerRef* self)
     {
         *(long*)self = 0L;
         return self;
     }
 
-    internal static unsafe ITS_mcdam.ImcSeriesManage* GetSeriesManagerOrThrow(da* self)
+    internal static unsafe ITS_mcdam.ImcSeriesManage* GetSeriesManagerOrThrow(SeriesManagerRef* self)
     {
         ulong num = (ulong)(*(long*)self);
         if (num == 0UL) {
@@ -701,12 +701,12 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool HasSeriesManager(da* self)
+    internal static unsafe bool HasSeriesManager(SeriesManagerRef* self)
     {
         return *(long*)self != 0L;
     }
 
-    internal static unsafe db* InitUserSink(db* self)
+    internal static unsafe UserSinkRef* InitUserSink(UserSinkRef* self)
     {
         *(long*)self = 0L;
         return self;
@@ -715,10 +715,10 @@ internal partial class Module1
     /// <summary>
     /// Unlike the checked getters, this returns the stored pointer as is, possibly null.
     /// </summary>
-    internal static unsafe IUserSink* GetUserSink(db* self) => (IUserSink*)(*(long*)self);
+    internal static unsafe IUserSink* GetUserSink(UserSinkRef* self) => (IUserSink*)(*(long*)self);
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool HasUserSink(db* self)
+    internal static unsafe bool HasUserSink(UserSinkRef* self)
     {
         return *(long*)self != 0L;
     }
@@ -750,13 +750,13 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe sd* InitMessageCenterObject(sd* self)
+    internal static unsafe MessageCenterRef* InitMessageCenterObject(MessageCenterRef* self)
     {
         *(long*)self = 0L;
         return self;
     }
 
-    internal static unsafe ITS_MessageCenter.IMessageCenterObject* GetMessageCenterObject(sd* self)
+    internal static unsafe ITS_MessageCenter.IMessageCenterObject* GetMessageCenterObject(MessageCenterRef* self)
     {
         ulong num = (ulong)(*(long*)self);
         if (num == 0UL) {
@@ -765,13 +765,13 @@ internal partial class Module1
         return (ITS_MessageCenter.IMessageCenterObject*)num;
     }
 
-    internal static unsafe se* InitAlertFactory(se* self)
+    internal static unsafe AlertFactoryRef* InitAlertFactory(AlertFactoryRef* self)
     {
         *(long*)self = 0L;
         return self;
     }
 
-    internal static unsafe ITS_MessageCenter.IAlertFactory* GetAlertFactory(se* self)
+    internal static unsafe ITS_MessageCenter.IAlertFactory* GetAlertFactory(AlertFactoryRef* self)
     {
         ulong num = (ulong)(*(long*)self);
         if (num == 0UL) {
@@ -780,7 +780,7 @@ internal partial class Module1
         return (ITS_MessageCenter.IAlertFactory*)num;
     }
 
-    internal static unsafe ITS_MessageCenter.IAlertFactory* AccessAlertFactory(se* self)
+    internal static unsafe ITS_MessageCenter.IAlertFactory* AccessAlertFactory(AlertFactoryRef* self)
     {
         ulong num = (ulong)(*(long*)self);
         if (num == 0UL) {
@@ -789,13 +789,13 @@ internal partial class Module1
         return (ITS_MessageCenter.IAlertFactory*)num;
     }
 
-    internal static unsafe ATL.sf* InitSinkCookie(ATL.sf* self)
+    internal static unsafe ATL.SinkCookie* InitSinkCookie(ATL.SinkCookie* self)
     {
         *(int*)self = 0;
         return self;
     }
 
-    internal static unsafe ATL.sf* InitSinkCookie(ATL.sf* self, IDispatch* p)
+    internal static unsafe ATL.SinkCookie* InitSinkCookie(ATL.SinkCookie* self, IDispatch* p)
     {
         *(int*)self = 0;
         int hr = RegisterSinkCookie(self, p);
@@ -807,18 +807,18 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe ATL.sf* InitSinkCookie(ATL.sf* self, uint dwCookie)
+    internal static unsafe ATL.SinkCookie* InitSinkCookie(ATL.SinkCookie* self, uint dwCookie)
     {
         *(int*)self = (int)dwCookie;
         return self;
     }
 
-    internal static unsafe void DisposeSinkCookie(ATL.sf* self)
+    internal static unsafe void DisposeSinkCookie(ATL.SinkCookie* self)
     {
         RevokeSinkCookie(self);
     }
 
-    internal static unsafe uint DetachSinkCookie(ATL.sf* self)
+    internal static unsafe uint DetachSinkCookie(ATL.SinkCookie* self)
     {
         // Detaching hands the cookie to the caller and zeroes the slot, so disposing this object
         // afterwards has no cookie to act on.
@@ -839,7 +839,7 @@ internal partial class Module1
         return (IDispatch*)(*(long*)self);
     }
 
-    internal static unsafe ITS_AlertObject.IAlertObject* GetAlertObjectOrThrow(sg* self)
+    internal static unsafe ITS_AlertObject.IAlertObject* GetAlertObjectOrThrow(AlertObjectRef* self)
     {
         ulong num = (ulong)(*(long*)self);
         if (num == 0UL) {
@@ -871,14 +871,14 @@ internal partial class Module1
         return *(long*)self == 0L;
     }
 
-    internal static unsafe CritSecHelper.lz* EnterHelperSection(CritSecHelper.lz* self, ATL.CComAutoCriticalSection* section)
+    internal static unsafe CritSecHelper.Guard* EnterHelperSection(CritSecHelper.Guard* self, ATL.CComAutoCriticalSection* section)
     {
         *(long*)self = (long)section;
         EnterCriticalSection((_RTL_CRITICAL_SECTION*)section);
         return self;
     }
 
-    internal static unsafe void LeaveHelperSection(CritSecHelper.lz* self)
+    internal static unsafe void LeaveHelperSection(CritSecHelper.Guard* self)
     {
         LeaveCriticalSection(*(_RTL_CRITICAL_SECTION**)self);
     }

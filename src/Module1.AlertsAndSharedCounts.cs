@@ -75,12 +75,12 @@ internal static unsafe partial class Module1
 		{
 			fields.Add(new KeyValuePair<string, object>(BstrText((BstrWrapper*)(node + 3)), VariantValue((tagVARIANT*)(node + 4))));
 		}
-		SendAlert(GetMessageCenterObject((sd*)impl), fields);
+		SendAlert(GetMessageCenterObject((MessageCenterRef*)impl), fields);
 	}
 
 	internal static void SendAlertFromImpl(CAlertGenerator.Impl* impl, SinkHandle* alert)
 	{
-		SendAlert(GetMessageCenterObject((sd*)impl), (long)ExtractDispatch(alert));
+		SendAlert(GetMessageCenterObject((MessageCenterRef*)impl), (long)ExtractDispatch(alert));
 	}
 
 	/// <summary>Adds a reference to a shared count, only while the count is not zero.</summary>

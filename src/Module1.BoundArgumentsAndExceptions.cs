@@ -241,7 +241,7 @@ internal unsafe partial class Module1
     /// E_POINTER; only comparison against null is supported.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool HasValueSe(se* ptr, int @null)
+    internal static unsafe bool HasValue(AlertFactoryRef* ptr, int @null)
     {
         if (@null != 0)
             _com_issue_error(-2147467261); // E_POINTER
@@ -261,7 +261,7 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool HasValueLx(SinkHandle* ptr, int @null)
+    internal static unsafe bool HasValue(SinkHandle* ptr, int @null)
     {
         if (@null != 0)
             _com_issue_error(-2147467261); // E_POINTER
@@ -270,7 +270,7 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool HasValueSg(sg* ptr, int @null)
+    internal static unsafe bool HasValue(AlertObjectRef* ptr, int @null)
     {
         if (@null != 0)
             _com_issue_error(-2147467261); // E_POINTER
@@ -370,7 +370,7 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsSeNull(se* ptr, int @null)
+    internal static unsafe bool IsNull(AlertFactoryRef* ptr, int @null)
     {
         if (@null != 0)
             _com_issue_error(-2147467261); // E_POINTER
@@ -379,7 +379,7 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsLxNull(SinkHandle* ptr, int @null)
+    internal static unsafe bool IsNull(SinkHandle* ptr, int @null)
     {
         if (@null != 0)
             _com_issue_error(-2147467261); // E_POINTER
@@ -388,7 +388,7 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsSgNull(sg* ptr, int @null)
+    internal static unsafe bool IsNull(AlertObjectRef* ptr, int @null)
     {
         if (@null != 0)
             _com_issue_error(-2147467261); // E_POINTER

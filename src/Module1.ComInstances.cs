@@ -12,7 +12,7 @@ internal static unsafe partial class Module1
 		return CoCreateInstance(clsid, pOuter, dwClsContext, &iid, (void**)holder);
 	}
 
-	internal static int CreateComPointerCore(cz* self, _GUID* clsid, IUnknown* pOuter, uint dwClsContext) => CreateInto<cz>(self, clsid, pOuter, dwClsContext);
+	internal static int CreateComPointerCore(PriceSeriesRef* self, _GUID* clsid, IUnknown* pOuter, uint dwClsContext) => CreateInto<PriceSeriesRef>(self, clsid, pOuter, dwClsContext);
 
 	internal static int CreateComHandleInstance(ComHandle* self, _GUID* clsid, IUnknown* pOuter, uint dwClsContext) => CreateInto<ComHandle>(self, clsid, pOuter, dwClsContext);
 
@@ -26,9 +26,9 @@ internal static unsafe partial class Module1
 		return QueryInterface((IUnknown*)p, &iid, (void**)obj);
 	}
 
-	internal static int RegisterSinkCookie(ATL.sf* self, IDispatch* p) => RegisterInterfaceInGlobal((IUnknown*)p, (uint*)self);
+	internal static int RegisterSinkCookie(ATL.SinkCookie* self, IDispatch* p) => RegisterInterfaceInGlobal((IUnknown*)p, (uint*)self);
 
-	internal static int RevokeSinkCookie(ATL.sf* self)
+	internal static int RevokeSinkCookie(ATL.SinkCookie* self)
 	{
 		uint cookie = *(uint*)self;
 		if (cookie == 0U)

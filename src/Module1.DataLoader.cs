@@ -69,7 +69,7 @@ internal static unsafe partial class Module1
 
 	internal static int FindExchangeIndex(CSymbolStorageImpl* self, string exchange)
 	{
-		CritSecHelper.lz guard;
+		CritSecHelper.Guard guard;
 		EnterHelperSection(&guard, &self->Lock);
 		try
 		{

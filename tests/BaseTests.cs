@@ -180,8 +180,8 @@ public unsafe class BaseTests
 		Assert.True(entered);
 		Module1.DestroyCriticalSection(shared);
 
-		gs guarded;
-		gs.Guard guard;
+		GuardedSection guarded;
+		GuardedSection.Guard guard;
 		Module1.InitializeCriticalSection((_RTL_CRITICAL_SECTION*)&guarded);
 		Module1.EnterGuard(&guard, (BugSlayerUtil.CComAutoCriticalSection*)&guarded);
 		Module1.LeaveGuard(&guard);

@@ -12,7 +12,7 @@ public unsafe class ComTests
 		ComHandle table;
 		NullableHandle storage;
 		RequestHandle request;
-		cz series;
+		PriceSeriesRef series;
 		Module1.CreateComInstance(&table, &clsid, null, 1);
 		Module1.CreateQmStorageInstance(&storage, &clsid, null, 1);
 		Module1.CreateRequestInstance(&request, &clsid, null, 1);
@@ -53,20 +53,20 @@ public unsafe class ComTests
 			() => Module1.GetDataAccessTpo((TpoDataAccessRef*)holder),
 			() => Module1.GetUnknownPointer((VariantRef*)holder),
 			() => Module1.GetSeriesOrThrow((rq*)holder),
-			() => Module1.GetSeriesManagerOrThrow((da*)holder),
-			() => Module1.GetComPointerOrThrow((cz*)holder),
+			() => Module1.GetSeriesManagerOrThrow((SeriesManagerRef*)holder),
+			() => Module1.GetComPointerOrThrow((PriceSeriesRef*)holder),
 			() => Module1.GetQmStorageChecked((NullableHandle*)holder),
 			() => Module1.GetQmStorageNotifyChecked((QmStorageNotifyHandle*)holder),
 			() => Module1.GetItsRequestChecked((RequestHandle*)holder),
 			() => Module1.GetIRequestInfo((rp*)holder),
 			() => Module1.GetIRequestRTInfo((za*)holder),
 			() => Module1.GetBugSlayerOrThrow((ResetHandle*)holder),
-			() => Module1.GetMessageCenterObject((sd*)holder),
-			() => Module1.GetAlertFactory((se*)holder),
-			() => Module1.GetAlertObjectOrThrow((sg*)holder),
+			() => Module1.GetMessageCenterObject((MessageCenterRef*)holder),
+			() => Module1.GetAlertFactory((AlertFactoryRef*)holder),
+			() => Module1.GetAlertObjectOrThrow((AlertObjectRef*)holder),
 			() => Module1.ExtractDispatch((SinkHandle*)holder),
 			() => Module1.IsNullChecked((VariantRef*)holder, 1),
-			() => Module1.IsSeNull((se*)holder, 1),
+			() => Module1.IsNull((AlertFactoryRef*)holder, 1),
 		};
 		foreach (Action getter in getters)
 		{
@@ -84,7 +84,7 @@ public unsafe class ComTests
 	public void RegistersDetachesAndRevokesSinkCookies()
 	{
 		long dispatch = 1;
-		ATL.sf first, second;
+		ATL.SinkCookie first, second;
 		Module1.InitSinkCookie(&first, (IDispatch*)&dispatch);
 		Module1.InitSinkCookie(&second, (IDispatch*)&dispatch);
 		uint cookie = *(uint*)&first;
