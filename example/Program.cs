@@ -59,10 +59,10 @@ static unsafe void AddField(CAlertObj* alert, string name, object value)
 	*(ushort*)&text = Module1.VT_BSTR;
 	*(char**)((byte*)&text + 8) = Module1.SysAllocString(value.ToString());
 	Module1.ChangeVariantType(&field, value is double ? Module1.VT_R8 : Module1.VT_BSTR, &text);
-	std.rh pair;
+	std.BstrValue pair;
 	Module1.ConstructBstrVariantPair(&pair, &key, &field);
-	std.sm inserted;
-	Module1.InsertBstrPair((std.sc*)alert, &inserted, default, &pair);
+	std.BstrMapIterator inserted;
+	Module1.InsertBstrPair((std.BstrTree*)alert, &inserted, default, &pair);
 	Module1.FreeBstr(&key);
 	Module1.ClearVariant(&text);
 	Module1.ClearVariant(&field);

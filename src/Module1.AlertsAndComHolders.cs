@@ -571,21 +571,21 @@ internal partial class Module1
     [SpecialName]
     internal static unsafe CAlertObj* AssignAlert(CAlertObj* self, CAlertObj* other)
     {
-        CopyAlertMap((std.sc*)self, (std.sc*)other);
+        CopyBstrTree((std.BstrTree*)self, (std.BstrTree*)other);
         return self;
     }
 
     internal static unsafe void DisposeAlert(CAlertObj* alert)
     {
-        DestroyAlertNodes((std.sc*)alert);
+        DestroyBstrTree((std.BstrTree*)alert);
     }
 
     internal static unsafe void DisposeMap(std.rg* map)
     {
-        DestroyAlertNodes((std.sc*)map);
+        DestroyBstrTree((std.BstrTree*)map);
     }
 
-    internal static unsafe void DisposeBoundList(boost._bi.rl* list) => DestroyAlertNodes((std.sc*)list);
+    internal static unsafe void DisposeBoundList(boost._bi.rl* list) => DestroyBstrTree((std.BstrTree*)list);
 
     internal static unsafe CAlertGenerator* CreateAlertGenerator(CAlertGenerator* self)
     {
@@ -746,7 +746,7 @@ internal partial class Module1
     [SpecialName]
     internal static unsafe std.rg* AssignMap(std.rg* self, std.rg* right)
     {
-        CopyAlertMap((std.sc*)self, (std.sc*)right);
+        CopyBstrTree((std.BstrTree*)self, (std.BstrTree*)right);
         return self;
     }
 
@@ -848,19 +848,19 @@ internal partial class Module1
         return (ITS_AlertObject.IAlertObject*)num;
     }
 
-    internal static unsafe std.qu* DecrementIterator(std.qu* self)
+    internal static unsafe std.BstrSetIterator* DecrementIterator(std.BstrSetIterator* self)
     {
-        DecrementIterator((std.sh*)self);
+        DecrementIterator((std.BstrIteratorBase*)self);
         return self;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsNotEqualTreeNode(std.qu* self, std.qu* right)
+    internal static unsafe bool IsNotEqualTreeNode(std.BstrSetIterator* self, std.BstrSetIterator* right)
     {
         return *(long*)self != *(long*)right;
     }
 
-    internal static unsafe std.rh* TreeHeadValue(std.sh* self) => (std.rh*)(*(long*)self + 24L);
+    internal static unsafe std.BstrValue* TreeHeadValue(std.BstrIteratorBase* self) => (std.BstrValue*)(*(long*)self + 24L);
 
     internal static unsafe CAlertGenerator* GetGenerator(boost.rm* self) => (CAlertGenerator*)(*(long*)self);
 
@@ -904,45 +904,45 @@ internal partial class Module1
 
     internal static unsafe ITS_mcdam.IBufferGetData* GetBufferData2(BufferRef* self) => (ITS_mcdam.IBufferGetData*)(*(long*)self);
 
-    internal static unsafe std.sm* FindBstrKey(std.sc* self, std.sm* result, BstrWrapper* key)
+    internal static unsafe std.BstrMapIterator* FindBstrKey(std.BstrTree* self, std.BstrMapIterator* result, BstrWrapper* key)
     {
-        *(long*)result = (long)FindAlertNode(self, key);
+        *(long*)result = (long)FindBstrNode(self, key);
         return result;
     }
 
-    internal static unsafe std.sj* InitBstrAllocator(std.sj* self) => self;
+    internal static unsafe std.BstrAllocator* InitBstrAllocator(std.BstrAllocator* self) => self;
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsLessBstr(std.lf* self, BstrWrapper* left, BstrWrapper* right)
+    internal static unsafe bool IsLessBstr(std.BstrLess* self, BstrWrapper* left, BstrWrapper* right)
     {
         // BSTR keys are ordered by CompareBstr's three-way result; a negative value means left sorts
         // first.
         return CompareBstr(left, right) < 0;
     }
 
-    internal static unsafe std.rh* InitBstrVariantPair(std.rh* self, BstrWrapper* key, _variant_t* value)
+    internal static unsafe std.BstrValue* InitBstrVariantPair(std.BstrValue* self, BstrWrapper* key, _variant_t* value)
     {
-        ConstructAlertPair((std.ro*)self, key, value);
+        ConstructBstrValue((std.BstrSourceValue*)self, key, value);
         return self;
     }
 
-    internal static unsafe std.qu* ZeroQuPointer(std.qu* self, std.sn._Node* node, std.so* list)
+    internal static unsafe std.BstrSetIterator* InitBstrIterator(std.BstrSetIterator* self, std.BstrTreeValue._Node* node, std.BstrTreeVal* list)
     {
         *(long*)self = (long)node;
         return self;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IsEqualTreeNode(std.qu* self, std.qu* right)
+    internal static unsafe bool IsEqualTreeNode(std.BstrSetIterator* self, std.BstrSetIterator* right)
     {
         return *(long*)self == *(long*)right;
     }
 
-    internal static unsafe std.rh* HeadValueSlot(std.sh* self) => (std.rh*)(*(long*)self + 24L);
+    internal static unsafe std.BstrValue* HeadValueSlot(std.BstrIteratorBase* self) => (std.BstrValue*)(*(long*)self + 24L);
 
-    internal static unsafe std.sn._Node* TreeHeadNode(std.sh* self) => (std.sn._Node*)(*(long*)self);
+    internal static unsafe std.BstrTreeValue._Node* TreeHeadNode(std.BstrIteratorBase* self) => (std.BstrTreeValue._Node*)(*(long*)self);
 
-    internal static unsafe std.rh* TreeIteratorSlot(std.sm* self) => (std.rh*)(*(long*)self + 24L);
+    internal static unsafe std.BstrValue* TreeIteratorSlot(std.BstrMapIterator* self) => (std.BstrValue*)(*(long*)self + 24L);
 
     internal static unsafe ATL.si* InitInterfacePointer(ATL.si* self)
     {
@@ -954,27 +954,27 @@ internal partial class Module1
 
     internal static unsafe ATL.sq* GetGitEntry(ATL.sp* self) => (ATL.sq*)(*(long*)self);
 
-    internal static unsafe std.lf* KeyComparator(std.sc* self, std.lf* result) => result;
+    internal static unsafe std.BstrLess* KeyComparator(std.BstrTree* self, std.BstrLess* result) => result;
 
-    internal static unsafe std.sn._Node** BstrNodeLinkSlot(std.sn._Node* node) => (std.sn._Node**)node;
+    internal static unsafe std.BstrTreeValue._Node** BstrNodeLinkSlot(std.BstrTreeValue._Node* node) => (std.BstrTreeValue._Node**)node;
 
     [SpecialName]
-    internal static unsafe std.sj* AssignBstrAllocator(std.sj* self, std.sj* other) => self;
+    internal static unsafe std.BstrAllocator* AssignBstrAllocator(std.BstrAllocator* self, std.BstrAllocator* other) => self;
 
-    internal static unsafe void DeallocateBstrNode(std.sr* self, std.sn._Node* ptr, ulong count)
+    internal static unsafe void DeallocateBstrNode(std.BstrBlockAllocator* self, std.BstrTreeValue._Node* ptr, ulong count)
     {
         delete((void*)ptr);
     }
 
-    internal static unsafe std.rh* BstrNodeValue(std.qu* self) => (std.rh*)(*(long*)self + 24L);
+    internal static unsafe std.BstrValue* BstrNodeValue(std.BstrSetIterator* self) => (std.BstrValue*)(*(long*)self + 24L);
 
-    internal static unsafe std.sh* ZeroShHandle(std.sh* self, std.sn._Node* node, std.so* list)
+    internal static unsafe std.BstrIteratorBase* InitBstrIterator(std.BstrIteratorBase* self, std.BstrTreeValue._Node* node, std.BstrTreeVal* list)
     {
         *(long*)self = (long)node;
         return self;
     }
 
-    internal static unsafe std.sm* InitBstrIterator(std.sm* self, std.sn._Node* node, std.so* list)
+    internal static unsafe std.BstrMapIterator* InitBstrIterator(std.BstrMapIterator* self, std.BstrTreeValue._Node* node, std.BstrTreeVal* list)
     {
         *(long*)self = (long)node;
         return self;
@@ -986,27 +986,27 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe std.sn* InitBstrTreeValue(std.sn* self, std.lf* compare, std.sj* allocator) => self;
+    internal static unsafe std.BstrTreeValue* InitBstrTreeValue(std.BstrTreeValue* self, std.BstrLess* compare, std.BstrAllocator* allocator) => self;
 
-    internal static unsafe std.su* ConstructWithCompare(std.su* self, std.lf compare) => self;
+    internal static unsafe std.su* ConstructWithCompare(std.su* self, std.BstrLess compare) => self;
 
-    internal static unsafe std.rh* ConstructBstrVariantPair(std.rh* self, BstrWrapper* key, _variant_t* value)
+    internal static unsafe std.BstrValue* ConstructBstrVariantPair(std.BstrValue* self, BstrWrapper* key, _variant_t* value)
     {
-        ConstructAlertPair((std.ro*)self, key, value);
+        ConstructBstrValue((std.BstrSourceValue*)self, key, value);
         return self;
     }
 
-    internal static unsafe std.sm* InsertBstrPair(std.sc* self, std.sm* result, std.qu where, std.rh* value)
+    internal static unsafe std.BstrMapIterator* InsertBstrPair(std.BstrTree* self, std.BstrMapIterator* result, std.BstrSetIterator where, std.BstrValue* value)
     {
-        InsertAlertNode(self, result, where, BuyAlertNode((std.so*)self, value));
+        InsertBstrNode(self, result, where, BuyBstrNode((std.BstrTreeVal*)self, value));
         return result;
     }
 
-    internal static unsafe BstrWrapper* AsBstr(std.rh* value) => (BstrWrapper*)value;
+    internal static unsafe BstrWrapper* AsBstr(std.BstrValue* value) => (BstrWrapper*)value;
 
     internal static unsafe _variant_t* PassThroughVariant(_variant_t* arg) => arg;
 
-    internal static unsafe std.rh* ForwardPair(std.rh* value) => value;
+    internal static unsafe std.BstrValue* ForwardPair(std.BstrValue* value) => value;
 
-    internal static unsafe std.sr* RebindAllocator(std.sr* self, std.sj* source) => self;
+    internal static unsafe std.BstrBlockAllocator* RebindAllocator(std.BstrBlockAllocator* self, std.BstrAllocator* source) => self;
 }

@@ -4,11 +4,11 @@ using ITS_MessageCenter.alerts_sender;
 
 internal static unsafe partial class Module1
 {
-	/// <summary>The alert object: a map from BSTR keys to VARIANT values, its nodes holding std.rh pairs.</summary>
-	private static readonly NodeKind AlertNodes = new NodeKind
+	/// <summary>The alert object and its copies: a map from BSTR keys to VARIANT values (std.BstrValue pairs).</summary>
+	private static readonly NodeKind BstrNodes = new NodeKind
 	{
-		Less = (delegate*<void*, void*, void*, bool>)(delegate*<std.lf*, BstrWrapper*, BstrWrapper*, bool>)&IsLessBstr,
-		Deallocate = (delegate*<void*, void*, ulong, void>)(delegate*<std.sr*, std.sn._Node*, ulong, void>)&DeallocateBstrNode,
+		Less = (delegate*<void*, void*, void*, bool>)(delegate*<std.BstrLess*, BstrWrapper*, BstrWrapper*, bool>)&IsLessBstr,
+		Deallocate = (delegate*<void*, void*, ulong, void>)(delegate*<std.BstrBlockAllocator*, std.BstrTreeValue._Node*, ulong, void>)&DeallocateBstrNode,
 		DestroyValue = &DestroyBstrVariantPair,
 	};
 
@@ -18,42 +18,42 @@ internal static unsafe partial class Module1
 		ClearVariant((_variant_t*)((byte*)pair + 8));
 	}
 
-	internal static void ConstructAlertPair(std.ro* self, BstrWrapper* key, _variant_t* value)
+	internal static void ConstructBstrValue(std.BstrSourceValue* self, BstrWrapper* key, _variant_t* value)
 	{
 		InitBstr((BstrWrapper*)self);
 		AssignBstr((BstrWrapper*)self, key);
 		CopyVariantRef((_variant_t*)((byte*)self + 8), value);
 	}
 
-	internal static std.sn._Node* BuyAlertNode(std.so* tree, std.rh* value)
+	internal static std.BstrTreeValue._Node* BuyBstrNode(std.BstrTreeVal* tree, std.BstrValue* value)
 	{
-		long* node = NewNode(null, sizeof(std.rh));
-		ConstructAlertPair((std.ro*)(node + 3), AsBstr(value), (_variant_t*)((byte*)value + 8));
-		return (std.sn._Node*)node;
+		long* node = NewNode(null, sizeof(std.BstrValue));
+		ConstructBstrValue((std.BstrSourceValue*)(node + 3), AsBstr(value), (_variant_t*)((byte*)value + 8));
+		return (std.BstrTreeValue._Node*)node;
 	}
 
-	internal static void InsertAlertNode(std.sc* self, std.sm* result, std.qu where, std.sn._Node* node) => *(long**)result = InsertOf(self, (long*)node, AlertNodes, null);
+	internal static void InsertBstrNode(std.BstrTree* self, std.BstrMapIterator* result, std.BstrSetIterator where, std.BstrTreeValue._Node* node) => *(long**)result = InsertOf(self, (long*)node, BstrNodes, null);
 
-	internal static std.sn._Node* FindAlertNode(std.sc* self, BstrWrapper* key) => (std.sn._Node*)FindOf(self, key, AlertNodes);
+	internal static std.BstrTreeValue._Node* FindBstrNode(std.BstrTree* self, BstrWrapper* key) => (std.BstrTreeValue._Node*)FindOf(self, key, BstrNodes);
 
-	internal static void DestroyAlertNodes(std.sc* self) => DestroyOf(self, AlertNodes);
+	internal static void DestroyBstrTree(std.BstrTree* self) => DestroyOf(self, BstrNodes);
 
-	internal static void IncrementIterator(std.sh* iterator) => StepNext(iterator);
+	internal static void IncrementIterator(std.BstrIteratorBase* iterator) => StepNext(iterator);
 
-	internal static void DecrementIterator(std.sh* iterator) => StepPrevious(iterator);
+	internal static void DecrementIterator(std.BstrIteratorBase* iterator) => StepPrevious(iterator);
 
-	internal static void CopyAlertMap(std.sc* self, std.sc* other)
+	internal static void CopyBstrTree(std.BstrTree* self, std.BstrTree* other)
 	{
 		if (self == other)
 		{
 			return;
 		}
-		DestroyAlertNodes(self);
+		DestroyBstrTree(self);
 		long* head = HeadNode(other);
-		std.sm inserted;
+		std.BstrMapIterator inserted;
 		for (long* node = (long*)head[0]; node != head; node = (long*)node[0])
 		{
-			InsertAlertNode(self, &inserted, default, BuyAlertNode((std.so*)self, (std.rh*)(node + 3)));
+			InsertBstrNode(self, &inserted, default, BuyBstrNode((std.BstrTreeVal*)self, (std.BstrValue*)(node + 3)));
 		}
 	}
 

@@ -7,7 +7,7 @@ internal unsafe partial class Module1
     [System.Runtime.CompilerServices.SpecialName]
     internal static unsafe boost._bi.rl* CopyAssign(boost._bi.rl* target, boost._bi.rl* source)
     {
-        CopyAlertMap((std.sc*)(target), (std.sc*)(source));
+        CopyBstrTree((std.BstrTree*)(target), (std.BstrTree*)(source));
         return target;
     }
 
@@ -38,7 +38,7 @@ internal unsafe partial class Module1
 
     internal static unsafe boost._bi.rl* CopyAssign(boost._bi.rl* target, ITS_MessageCenter.alerts_sender.CAlertObj* t)
     {
-        CopyAlertMap((std.sc*)(target), (std.sc*)(t));
+        CopyBstrTree((std.BstrTree*)(target), (std.BstrTree*)(t));
         return target;
     }
 
@@ -148,15 +148,15 @@ internal unsafe partial class Module1
         return target;
     }
 
-    internal static unsafe std.qu* ZeroQuPointer(std.qu* target)
+    internal static unsafe std.BstrSetIterator* InitBstrIterator(std.BstrSetIterator* target)
     {
         *(long*)(target) = 0L;
         return target;
     }
 
-    internal static unsafe std.qu* IncrementIterator(std.qu* target)
+    internal static unsafe std.BstrSetIterator* IncrementIterator(std.BstrSetIterator* target)
     {
-        IncrementIterator((std.sh*)(target));
+        IncrementIterator((std.BstrIteratorBase*)(target));
         return target;
     }
 
@@ -179,24 +179,24 @@ internal unsafe partial class Module1
     /// <summary>
     /// Maximum element count for a 32-byte element: 2^64 / 32 - 1 = 576460752303423487.
     /// </summary>
-    internal static unsafe ulong ScMaxSize(std.sc* self)
+    internal static unsafe ulong GetMaxBstrTreeSize(std.BstrTree* self)
     {
         return 576460752303423487UL;
     }
 
-    internal static unsafe std.sh* ZeroShHandle(std.sh* target)
+    internal static unsafe std.BstrIteratorBase* InitBstrIterator(std.BstrIteratorBase* target)
     {
         *(long*)(target) = 0L;
         return target;
     }
 
-    internal static unsafe std.sm* IncrementIterator(std.sm* target)
+    internal static unsafe std.BstrMapIterator* IncrementIterator(std.BstrMapIterator* target)
     {
-        IncrementIterator((std.sh*)(target));
+        IncrementIterator((std.BstrIteratorBase*)(target));
         return target;
     }
 
-    internal static unsafe ulong SjMaxSize(std.sj* self)
+    internal static unsafe ulong GetMaxBstrAllocSize(std.BstrAllocator* self)
     {
         return 576460752303423487UL;
     }
@@ -211,12 +211,12 @@ internal unsafe partial class Module1
         return _Arg;
     }
 
-    internal static unsafe std.rh* IdentityRh(std.rh* _Arg)
+    internal static unsafe std.BstrValue* IdentityBstrValue(std.BstrValue* _Arg)
     {
         return _Arg;
     }
 
-    internal static unsafe std.rh* IdentityRhRef(std.rh* _Arg)
+    internal static unsafe std.BstrValue* IdentityBstrValueRef(std.BstrValue* _Arg)
     {
         return _Arg;
     }
@@ -231,7 +231,7 @@ internal unsafe partial class Module1
         *(long*)(_Right) = (long)temp;
     }
 
-    internal static unsafe std.sm* IdentitySm(std.sm* _Arg)
+    internal static unsafe std.BstrMapIterator* IdentityBstrIterator(std.BstrMapIterator* _Arg)
     {
         return _Arg;
     }
@@ -473,7 +473,7 @@ internal unsafe partial class Module1
         return _Arg;
     }
 
-    internal static unsafe std.sm* IdentitySmAlt(std.sm* _Arg)
+    internal static unsafe std.BstrMapIterator* IdentityBstrIteratorAlt(std.BstrMapIterator* _Arg)
     {
         return _Arg;
     }

@@ -10,6 +10,21 @@ namespace std
 	internal struct AdfHandle { internal long Pointer; }
 	internal struct AllocatorArg { internal long Pointer; }
 	internal struct AllocatorRef { internal long Pointer; }
+	internal struct BstrAllocator { internal long Pointer; }
+	internal struct BstrBlockAllocator { internal long Pointer; }
+	internal struct BstrIteratorBase { internal long Pointer; }
+	internal struct BstrLess { internal long Pointer; }
+	internal struct BstrMapIterator { internal long Pointer; }
+	internal struct BstrSetIterator { internal long Pointer; }
+	[StructLayout(LayoutKind.Sequential, Size = 32)] internal struct BstrSourceValue { }
+	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct BstrTree { }
+	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct BstrTreeVal { }
+	internal struct BstrTreeValue
+	{
+		internal long Pointer;
+		internal struct _Node { internal long Pointer; }
+	}
+	[StructLayout(LayoutKind.Sequential, Size = 32)] internal struct BstrValue { }
 	internal struct ByteAllocator { internal long Pointer; }
 	[StructLayout(LayoutKind.Sequential, Size = 40)] internal struct ByteIterator { }
 	internal struct CharAllocator { internal long Pointer; }
@@ -139,29 +154,14 @@ namespace std
 	internal struct jx { internal long Pointer; }
 	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct kb { }
 	internal struct kc { internal long Pointer; }
-	internal struct lf { internal long Pointer; }
 	internal struct locale { internal long Pointer; }
 	internal struct mb { internal long Pointer; }
 	internal struct og { internal long Pointer; }
 	internal struct om { internal long Pointer; }
-	internal struct qu { internal long Pointer; }
 	internal struct random_access_iterator_tag { internal long Pointer; }
 	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct range_error { }
 	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct rg { }
-	[StructLayout(LayoutKind.Sequential, Size = 32)] internal struct rh { }
-	[StructLayout(LayoutKind.Sequential, Size = 32)] internal struct ro { }
 	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct runtime_error { }
-	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct sc { }
-	internal struct sh { internal long Pointer; }
-	internal struct sj { internal long Pointer; }
-	internal struct sm { internal long Pointer; }
-	internal struct sn
-	{
-		internal long Pointer;
-		internal struct _Node { internal long Pointer; }
-	}
-	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct so { }
-	internal struct sr { internal long Pointer; }
 	internal struct su { internal long Pointer; }
 	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct system_error { }
 	internal struct vb { internal long Pointer; }

@@ -13,10 +13,10 @@ public unsafe class AlertTests
 		Module1.InitVariant(&number);
 		*(ushort*)&number = Module1.VT_I4;
 		*(int*)((byte*)&number + 8) = value;
-		std.rh pair;
+		std.BstrValue pair;
 		Module1.InitBstrVariantPair(&pair, &key, &number);
-		std.sm inserted;
-		Module1.InsertBstrPair((std.sc*)alert, &inserted, default, &pair);
+		std.BstrMapIterator inserted;
+		Module1.InsertBstrPair((std.BstrTree*)alert, &inserted, default, &pair);
 		Module1.FreeBstr(&key);
 		Module1.FreeBstr((BstrWrapper*)&pair);
 	}
@@ -37,10 +37,10 @@ public unsafe class AlertTests
 		BstrWrapper key;
 		Module1.InitBstr(&key);
 		Module1.AssignBstr(&key, "Volume");
-		std.sm found;
-		Module1.FindBstrKey((std.sc*)&copy, &found, &key);
+		std.BstrMapIterator found;
+		Module1.FindBstrKey((std.BstrTree*)&copy, &found, &key);
 		Assert.Equal(200, Module1.VariantValue((tagVARIANT*)((byte*)Module1.TreeIteratorSlot(&found) + 8)));
-		Module1.DecrementIterator((std.qu*)&found);
+		Module1.DecrementIterator((std.BstrSetIterator*)&found);
 		Assert.Equal("Bars", Module1.BstrText(Module1.AsBstr(Module1.TreeIteratorSlot(&found))));
 		Module1.IncrementIterator(&found);
 		Assert.Equal("Volume", Module1.BstrText(Module1.AsBstr(Module1.TreeIteratorSlot(&found))));
