@@ -1,7 +1,5 @@
 using System.Runtime.InteropServices;
 
-#region Converted Native Code
-
 internal unsafe partial class Module1
 {
     [System.Runtime.CompilerServices.SpecialName]
@@ -1315,4 +1313,3 @@ internal unsafe partial class Module1
         return (std.zl._Node*)(*(long*)(p));
     }
 }
-#endregion
