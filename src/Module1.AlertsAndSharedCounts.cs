@@ -148,7 +148,7 @@ internal static unsafe partial class Module1
 	internal static void ClearBoundFunction(boost._bi.rr* bound) => ClearBoundVariantStorage((boost._bi.rz*)((long*)bound + 1));
 
 	/// <summary>Releases the counted object that a holder keeps in its first 8 bytes.</summary>
-	internal static void ReleaseHeld(void* holder)
+	private static void ReleaseHeld(void* holder)
 	{
 		ReleaseCountedObject(*(long*)holder);
 		*(long*)holder = 0L;
